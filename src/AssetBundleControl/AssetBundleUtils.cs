@@ -1,0 +1,23 @@
+using System.Linq;
+using UnityEngine;
+
+namespace AssetBundleControl
+{
+    internal static class AssetBundleUtils
+    {
+        public static GameObject GetAuxLoaderObject(string assetBundlePath)
+        {
+            // The bundle name is the last path segment: "bundles/env/forest" gives "--forest
+            // loader--".
+            string bundleName = assetBundlePath.Split('/').Last();
+            GameObject go = new GameObject() { name = $"--{bundleName} loader--" };
+            if (AssetLoader.AuxAssetLoader.Instance == null)
+                return null;
+
+            // Loader objects are grouped under the AuxAssetLoader object.
+            Transform auxLoaderTransform = AssetLoader.AuxAssetLoader.Instance.transform;
+            go.transform.parent = auxLoaderTransform;
+            return go;
+        }
+    }
+}

@@ -1,0 +1,33 @@
+namespace Environment.ImageSources.Sources
+{
+    using AssetBundleControl.AssetLoader;
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// Represents a source of items that are stored in an <see cref="AssetBundle"/> and loops it loads
+    /// </summary>
+    /// <typeparam name="T">The type of the asset the asset bundle stores</typeparam>
+    public class LoopableAssetBundleItemSource<T> : AssetBundleItemSource<T> where T : UnityEngine.Object
+    {
+        /// <summary>
+        /// Enumerates the stored assets repeatedly until the asset bundle starts unloading
+        /// </summary>
+        /// <param name="assetLoader">The loader used to load each asset</param>
+        protected override IEnumerable<T> LoadAssets(IAssetLoader<T> assetLoader)
+        {
+            // Restarts from the first asset after the last, so enumeration never ends on its own.
+            do
+            {
+                foreach (string name in AssetNames)
+                {
+                    // IsUnloading turns true only while an unload runs, which is the only point
+                    // where this loop stops.
+                    if (this.IsUnloading)
+                        break;
+                    yield return assetLoader.LoadAsset(AssetBundle, name);
+                }
+            }
+            while (!this.IsUnloading);
+        }
+    }
+}

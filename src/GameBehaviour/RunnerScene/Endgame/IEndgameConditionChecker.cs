@@ -1,0 +1,13 @@
+using System;
+
+namespace GameBehaviour.RunnerScene.Endgame {
+    public interface IEndgameConditionChecker {
+        /// <summary>
+        /// Raised when the condition may have become true; the controller then calls the check
+        /// again.
+        /// </summary>
+        public event EventHandler OnConditionMet;
+
+        public bool IsEndgameConditionMet();
+    }
+}

@@ -1,0 +1,11 @@
+namespace Global.Environments
+{
+    /// <summary>
+    /// Input style targeted: touch or pointer.
+    /// </summary>
+    public enum BehaviorEnvironment
+    {
+        Touchable,
+        Pointable
+    }
+}

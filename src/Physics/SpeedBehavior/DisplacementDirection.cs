@@ -1,0 +1,11 @@
+namespace Physics.SpeedBehavior
+{
+    /// <summary>
+    /// Horizontal movement direction. Left is the zero value.
+    /// </summary>
+    public enum DisplacementDirection
+    {
+        Left,
+        Right
+    }
+}

@@ -1,0 +1,11 @@
+using LevelManagement.LevelPicker;
+
+namespace UIElements.Runner_Scene.EndgamePanels
+{
+    /// <summary>
+    /// Panel shown after the Discover mode ends.
+    /// </summary>
+    public class DiscoverEndgamePanel : BaseEndgamePanel
+    {
+    }
+}
