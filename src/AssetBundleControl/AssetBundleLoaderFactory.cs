@@ -30,7 +30,7 @@ namespace AssetBundleControl
             // ArgumentException.
             return assetLoadType switch
             {
-                AssetLoadType.LocalPath => new LocalAssetBundleAbstractFactory(assetBundleSubpath, new LocalAssetBundlePathBuilder()),
+                AssetLoadType.StreamingAssets => new LocalAssetBundleAbstractFactory(assetBundleSubpath, new LocalAssetBundlePathBuilder()),
                 AssetLoadType.PersistentPath => new LocalAssetBundleAbstractFactory(assetBundleSubpath, new PersistentDataPathAssetBundlePathBuilder()),
                 AssetLoadType.Server => new ServerAssetBundleAbstractFactory(serverBaseUrl, assetBundleSubpath, !string.IsNullOrEmpty(signature) ? signature : null),
                 _ => throw new ArgumentException($"No asset load factory for {assetLoadType} asset load type", nameof(assetLoadType)),

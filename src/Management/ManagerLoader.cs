@@ -1,5 +1,4 @@
 using Abstraction;
-using ArchitectureController.RunnerScene;
 using LevelManagement;
 using System.Collections.Generic; 
 using System.Linq; 

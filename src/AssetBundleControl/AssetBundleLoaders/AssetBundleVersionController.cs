@@ -32,7 +32,7 @@ namespace AssetBundleControl.AssetBundleLoaders
             
             // Rows are name;build;version;hash;crc. The first row is a header, and reading stops
             // at the first blank row, so rows after it are ignored.
-            foreach (var row in textAsset.text.Split(Environment.NewLine))
+            foreach (var row in textAsset.text.Split(System.Environment.NewLine))
             {
                 if (string.IsNullOrEmpty(row) || string.IsNullOrWhiteSpace(row))
                 {

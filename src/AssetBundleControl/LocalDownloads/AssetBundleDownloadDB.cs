@@ -1,8 +1,6 @@
-using AssetBundleControl.UI;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Util.NaughtyAttributes;
 using UnityEngine.Networking;
 
 namespace AssetBundleControl.LocalDownloads

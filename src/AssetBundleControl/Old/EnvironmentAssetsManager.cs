@@ -1,6 +1,5 @@
 using AssetBundleControl;
 using Environment.ImageSources.Sources;
-using Environment.TileSetLoader;
 using UnityEngine;
 
 namespace AssetBundleControl.Old

@@ -6,6 +6,7 @@ using Environment.ProgressEvents;
 using GameBehaviour.RunnerScene;
 using GameBehaviour.RunnerScene.Endgame;
 using LevelManagement;
+using LevelPicker = LevelManagement.LevelPicker;
 using UnityEngine;
 
 namespace Environment.ImageTransitioners

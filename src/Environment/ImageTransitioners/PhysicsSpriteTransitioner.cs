@@ -1,4 +1,4 @@
-using Environment.Physics.Colliders;
+using Physics.Colliders;
 using UnityEngine;
 
 

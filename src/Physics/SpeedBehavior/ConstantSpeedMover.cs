@@ -20,7 +20,7 @@ namespace Physics.SpeedBehavior
         /// </summary>
         private void Update()
         {
-            Vector2 direction = (dir == DisplacementDirection.left)
+            Vector2 direction = (dir == DisplacementDirection.Left)
                 ? Vector2.left
                 : Vector2.right;
             

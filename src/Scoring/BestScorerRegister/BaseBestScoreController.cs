@@ -1,5 +1,4 @@
 using GameBehaviour.RunnerScene.Endgame;
-using GameBehaviour.RunnerScene.Score;
 using Scoring.LevelScorerControllers;
 using UnityEngine;
 

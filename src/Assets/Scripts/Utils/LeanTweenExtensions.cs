@@ -9,7 +9,7 @@ namespace Assets.Scripts.Utils
         /// The alpha is zeroed first, so the graphic is invisible until the tween's first update
         /// even when from is nonzero.
         /// </summary>
-        public static LTDescr Alpha(Graphic g, float duration, float from, float to,
+        public static LTDescr Alpha(this Graphic g, float duration, float from, float to,
             bool ignoreTimeScale = false)
         {
             Color color = g.color;

@@ -10,7 +10,7 @@ namespace UIElements.General.Common
         /// </summary>
         public void CloseGame()
         {
-            Utils.CloseGame();
+            GameBehaviour.Utils.CloseGame();
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections;
 using UIElements.Menu_Scene.Buttons;
 using UIElements.Menu_Scene.Panels.LevelNamePanels;
+using HighlightedLevelNamePanel = UIElements.Menu_Scene.Panels.LevelNamePanels.HighlightedLevelNamePanel;
 using UnityEngine;
 
 namespace UIElements.Menu_Scene.ButtonControllers

@@ -1,6 +1,7 @@
 using TMPro;
 using UIElements.Menu_Scene.Buttons;
 using UIElements.Menu_Scene.Panels.LevelNamePanels;
+using EventReactiveLevelNamePanel = UIElements.Menu_Scene.Panels.LevelNamePanels.EventReactiveLevelNamePanel;
 using UnityEngine;
 
 namespace UIElements.Menu_Scene.ButtonControllers
