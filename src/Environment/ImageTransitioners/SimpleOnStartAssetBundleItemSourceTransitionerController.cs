@@ -52,6 +52,9 @@ namespace Environment.ImageTransitioners
         /// </summary>
         protected override void Next()
         {
+            // The bundle loads asynchronously, so the enumerator taken in Start ends after the
+            // default item; it is taken again once the bundle is loaded.
+            if (!IsLoaded && itemSource.IsLoaded) itemsEnumerator = itemSource.GetItems().GetEnumerator();
             IsLoaded = itemSource.IsLoaded;
             if (itemsEnumerator.MoveNext()) SetItem(itemsEnumerator.Current);
         }

@@ -11,9 +11,10 @@ namespace Physics.Gravity
         #region variables
 
         /// <summary>
-        /// This field is not serialized and is never set here, so the center of mass is only
-        /// changed if the marker is assigned from code before Start.
+        /// Set in the inspector; its local position becomes the center of mass in Start. Unset, the
+        /// center of mass is left unchanged.
         /// </summary>
+        [SerializeField]
         private Transform centerOfMassMarker;
 
         [SerializeField]

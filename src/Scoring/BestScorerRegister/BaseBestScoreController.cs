@@ -35,6 +35,8 @@ namespace Scoring.BestScorerRegister
             {
                 previousBestScore = bestScore;
             }
+            // A new best is stored when the endgame controller reports the game finished.
+            endgameController.OnGameFinished += (_, _) => SetIfIsBestScore();
         }
 
         #endregion unity_methods

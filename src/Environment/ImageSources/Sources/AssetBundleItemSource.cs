@@ -63,7 +63,8 @@ namespace Environment.ImageSources.Sources
                 // yielded in its place, so the frame count stays intact.
                 if (AssetBundle == null)
                     yield return BreakAsset;
-                yield return assetLoader.LoadAsset(AssetBundle, name);
+                else
+                    yield return assetLoader.LoadAsset(AssetBundle, name);
                 LoadedBatch++;
                 // Frame keys are matched against the batch count; a duplicate key makes Single
                 // throw.
