@@ -150,6 +150,8 @@ namespace AssetBundleControl.LocalDownloads
             var urlsToDownload = downloadsDB.UrlsToDownload();
 
             numberOfDownloads = urlsToDownload.Count;
+            completedDownloads = 0;
+            successUrls.Clear();
             // URLs are processed one after another. Each finishes, including its retries, before
             // the next one starts.
             foreach (var url in urlsToDownload)
