@@ -112,6 +112,8 @@ namespace Host
             EngineHost.SetLayerName(9, "Player");
             EngineHost.SetLayerName(10, "Enemy");
             EngineHost.SetLayerName(11, "PowerUp");
+            // The player's feet: an enemy touched by them is killed instead of hurting the player.
+            EngineHost.SetLayerName(12, "PlayerFeet");
             GameData.Create();
             Scenes.Register();
             SceneManager.LoadScene("Boot");

@@ -46,13 +46,8 @@ namespace Host
     /// </summary>
     public static class RunnerScene
     {
-        /// <summary>The player's feet: an enemy touched by them is killed, not hurting the player.</summary>
-        public const int PlayerFeetLayer = 12;
-
         public static void Build()
         {
-            EngineHost.SetLayerName(PlayerFeetLayer, "PlayerFeet");
-
             // Backdrop: three layers of the level's frames, and the ground shaped by its physics layer.
             var backdrop = SceneKit.Obj("Backdrop");
             backdrop.AddComponent<RectTransform>().sizeDelta = new Vector2(1920f, 1080f);
@@ -117,7 +112,7 @@ namespace Host
                 ("onDamaged", new UnityEvent<int>()),
                 ("onKilled", onKilled));
             var feet = SceneKit.Obj("PlayerFeet", player);
-            feet.layer = PlayerFeetLayer;
+            feet.layer = LayerMask.NameToLayer("PlayerFeet");
             feet.transform.localPosition = new Vector3(0f, -50f, 0f);
             SceneKit.Add<PolygonCollider2D>(feet);
             SceneKit.Add<GroundContact>(SceneKit.Obj("GroundContact"),
@@ -338,23 +333,24 @@ namespace Host
         }
 
         /// <summary>
-        /// A broken heart that fades in where health was lost. (The stand-in's events keep runtime
-        /// listeners only, which clones do not copy, so no fade-out is wired on the prefab.)
+        /// A broken heart that fades in where health was lost, then fades out.
         /// </summary>
         private static GameObject LostHealthPrefab()
         {
             var lost = EngineHost.CreatePrefab("LostHealth");
             var image = SceneKit.Add<Image>(lost);
             image.sprite = new Sprite { name = "health_lost" };
-            SceneKit.Add<FadeAnimation>(lost,
+            var onFadeIn = new UnityEvent();
+            var fade = SceneKit.Add<FadeAnimation>(lost,
                 ("parent", lost),
                 ("graphs", new List<Graphic> { image }),
                 ("fadeInDuration", 0.25f),
                 ("fadeOutDuration", 0.5f),
                 ("playOnEnable", true),
                 ("disableOnFadeOut", true),
-                ("onFadeInEvent", new UnityEvent()),
+                ("onFadeInEvent", onFadeIn),
                 ("onFadeOutEvent", new UnityEvent()));
+            onFadeIn.AddListener(fade.PlayFadeOut);
             return lost;
         }
 
