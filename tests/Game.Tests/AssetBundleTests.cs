@@ -1,7 +1,10 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System;
 using AssetBundleControl;
+using AssetBundleControl.AssetBundleLoaders;
+using Assets.Scripts.AssetBundleControl.AssetLoader;
 using AssetBundleControl.AssetLoader;
 using AssetBundleControl.LocalDownloads;
 using Environment.ImageSources;
@@ -142,6 +145,50 @@ namespace Game.Tests
 
             AssetBundleManager.Instance.Unload(url, true);
             Assert.False(AssetBundleManager.Instance.IsAssetBundleDownloaded(url));
+        }
+    
+
+        private class BufferProbe : BufferedAsyncAssetLoader<Texture2D>
+        {
+            public BufferProbe(IEnumerable<string> names) : base(names, 1) { }
+
+            public int Loaded => LoadedItems.Count;
+
+            public bool Finished => HasFinished;
+        }
+
+        [Fact]
+        public void LocalBundleLoadsSynchronouslyAndItsAssetsAheadOfTheConsumer()
+        {
+            Engine();
+            Loaders(Assets);
+            var path = Path.Combine(Application.persistentDataPath, "frames");
+            var names = Enumerable.Range(0, 6).Select(i => $"frame_{i}").ToList();
+            File.WriteAllLines(path, names.Select(n => $"Assets/Frames/{n}.png"));
+            AssetBundle bundle = null;
+            var loader = new SynchronousAssetLoaderFromLocalPath(path);
+            loader.OnLoadCompleted += (_, loaded) => bundle = loaded;
+            loader.StartLoad();
+            Assert.NotNull(bundle);
+
+            var buffered = new BufferProbe(names);
+            Assert.Equal("frame_0", buffered.LoadAsset(bundle, "frame_0").name);
+            EngineHost.Run(0.2f);
+            Assert.Equal(3, buffered.Loaded);
+            buffered.LoadAsset(bundle, "frame_1");
+            EngineHost.Run(0.2f);
+            Assert.Equal(4, buffered.Loaded);
+            Assert.False(buffered.Finished);
+
+            var other = AssetBundle.LoadFromFile(path);
+            Assert.Throws<InvalidOperationException>(() => buffered.LoadAsset(other, "frame_2"));
+            other.Unload(true);
+
+            loader.StartUnload(bundle);
+            Assert.Null(loader.AssetBundle);
+            var missing = new SynchronousAssetLoaderFromLocalPath(path + "_missing");
+            missing.StartLoad();
+            Assert.Null(missing.AssetBundle);
         }
     }
 }
