@@ -30,7 +30,10 @@ namespace Host
             return dictionary;
         }
 
-        /// <summary>Level 1 brings the left enemy only; level 2 both.</summary>
+        /// <summary>
+        /// Level 1 brings the left enemy only; level 2 both. No game component listens to this
+        /// broker, so both spawners still run in every level.
+        /// </summary>
         public static EnemyProgressTriggerDictionary EnemyProgress(IReadOnlyList<Level> levels, GameObject left, GameObject right)
         {
             var dictionary = SceneKit.Asset<EnemyProgressTriggerDictionary>(("triggerPair",
