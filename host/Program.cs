@@ -204,7 +204,15 @@ namespace Host
                 Console.WriteLine($"no active object named {name}");
                 return;
             }
-            action(go);
+            // As Unity's event system does, an exception in the game's handler is logged and the game goes on.
+            try
+            {
+                action(go);
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
         }
 
         private static void Click(string name)

@@ -204,34 +204,43 @@ namespace Game.Tests
         public void CsvTerrainInterpolatesBetweenRowsAndClampsOutside()
         {
             var file = Path.GetTempFileName();
-            File.WriteAllText(file, "Time,Z1,Z2,Z3,Z4\n3,20,2,0,-4\n1,10,1,0.5,-2\n\n");
+            File.WriteAllText(file, "Time,Z1,Z2,Z3,Z4\n3,20,2,0,-4\n1,10,1,0.5,-2\n5,0,0,0,0\n\n");
 
             var reader = CsvTerrainReader.InitFromFile(file);
 
             Assert.Equal(new[] { 12.5f, 1.25f, 0.375f, -2.5f }, reader.GetTerrainPoints(1.5f));
+            Assert.Equal(new[] { 20f, 2f, 0f, -4f }, reader.GetTerrainPoints(3f));
             Assert.Equal(new[] { 10f, 1f, 0.5f, -2f }, reader.GetTerrainPoints(0f));
-            Assert.Equal(new[] { 20f, 2f, 0f, -4f }, reader.GetTerrainPoints(9f));
+            Assert.Equal(new[] { 0f, 0f, 0f, 0f }, reader.GetTerrainPoints(9f));
             File.Delete(file);
         }
 
         [Fact]
-        public void FinishedGameStoresOnlyANewBestScore()
+        public void FinishedGameStoresOnlyANewBestScoreLocallyWhileOffline()
         {
             const string bestKey = "BEST_SCORE_PLAYER_PREF_NAME";
             EndgameController endgame = null;
             KilledEnemyLevelScorer scorer = null;
             Scene(() =>
             {
-                PlayerPrefs.SetInt(bestKey, 100);
+                var offline = new DataAccessLayer.Connection();
+                SceneKit.Set(offline, "http", DataAccessLayer.HttpType.Http);
+                SceneKit.Set(offline, "port", (uint)Net.FreePort());
+                SceneKit.Add<DataAccessLayer.WebAPI.WebAPIController>(SceneKit.Obj("WebAPIController"), ("debugConnection", offline), ("prodConnection", offline));
+                SceneKit.Add<Player.Info.PlayerInfoManager>(SceneKit.Obj("PlayerInfoManager")).SetPlayerName("Ana");
                 SceneKit.Add<ScoringManager>(SceneKit.Obj("ScoringManager"));
                 var scoring = SceneKit.Obj("Scoring");
                 scorer = SceneKit.Add<KilledEnemyLevelScorer>(scoring);
                 var merged = SceneKit.Add<MergedLevelScorer>(scoring, ("levelScorers", new List<BaseMonoLevelScorer> { scorer }));
                 endgame = SceneKit.Add<EndgameController>(SceneKit.Obj("Endgame"), ("endgameConditions", new List<BaseMonoEndgameConditionChecker>()));
-                var register = SceneKit.Add<PlayerPrefBestScorerRegister>(scoring);
+                var register = SceneKit.Add<MixedBestScoreRegister>(scoring,
+                    ("playerPrefsBestScoreRegister", SceneKit.Add<PlayerPrefBestScorerRegister>(scoring)),
+                    ("dbBestScoreRegister", SceneKit.Add<DBBestScorerRegister>(scoring)));
                 SceneKit.Add<BaseBestScoreController>(scoring, ("endgameController", endgame), ("bestScoreRegister", register), ("levelScorer", merged));
             });
             EngineHost.Step();
+            // A best that arrives after the scene started still counts.
+            PlayerPrefs.SetInt(bestKey, 100);
 
             scorer.AddScore(60);
             endgame.EndGame();

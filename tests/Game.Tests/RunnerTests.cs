@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
+using DataAccessLayer.WebAPI;
 using Environment.ImageTransitioners;
 using Host;
 using LevelManagement;
@@ -185,6 +186,7 @@ namespace Game.Tests
             Hit(Player);
             Assert.True(EngineHost.RunUntil(() => EngineHost.FindActive("HealBox(Clone)") != null, 5));
             var box = EngineHost.FindActive("HealBox(Clone)");
+            EngineHost.Step(); // its Start, before any contact
             EngineHost.Collide(Player, box);
             EngineHost.Step();
             Assert.Equal(3, Damageable.Health);
@@ -235,6 +237,13 @@ namespace Game.Tests
             Assert.Equal("Uploading score...", Text("ProgressText"));
             Assert.True(EngineHost.RunUntil(() => EngineHost.FindActive("SaveExitButton") != null, 5));
             Assert.Equal("Could not upload the data. Try again...", Text("ProgressText"));
+
+            // Unreachable server: the same retry at once.
+            WebAPIController.Instance.ConnectionStatus = false;
+            Click("SaveExitButton");
+            Assert.NotNull(EngineHost.FindActive("SaveExitButton"));
+            Assert.Equal("Could not upload the data. Try again...", Text("ProgressText"));
+            WebAPIController.Instance.ConnectionStatus = true;
 
             var name = "runner-" + Guid.NewGuid().ToString("N").Substring(0, 8);
             player.text = name;

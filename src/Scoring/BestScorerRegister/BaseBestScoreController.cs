@@ -54,11 +54,12 @@ namespace Scoring.BestScorerRegister
         }
 
         /// <summary>
-        /// The comparison uses the value captured in Start, not a fresh read, so a best that
-        /// arrives later from the register is not taken into account here.
+        /// The register is read again here, so a best that arrived after Start (the online one)
+        /// is taken into account.
         /// </summary>
         public void SetIfIsBestScore()
         {
+            bestScoreRegister.GetBestScore(out previousBestScore);
             int score = levelScorer.GetScore();
 
             if (score > previousBestScore)

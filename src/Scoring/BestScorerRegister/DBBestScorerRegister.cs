@@ -110,6 +110,14 @@ namespace Scoring.BestScorerRegister
 
             DBOperator = WebAPIController.Instance.GetDBOperator();
 
+            // Null while the server is unreachable: local storage is used instead.
+            if (DBOperator == null)
+            {
+                enabled = false;
+                IsWorking = false;
+                return;
+            }
+
             if (PlayerInfoManager.Instance == null)
             {
                 Debug.Log("No se ha encontrado ninguna instancia de PlayerInfoManager. " +

@@ -138,6 +138,13 @@ namespace UIElements.Runner_Scene.EndgamePanels
             PlayerInfoManager.Instance.SetCompanyName(companyNameInput.text);
 
             IUnityDBOperator unityDBOperator = WebAPIController.Instance.GetDBOperator();
+            // Null while the server is unreachable, which is a failed upload too.
+            if (unityDBOperator == null)
+            {
+                exitButton.gameObject.SetActive(true);
+                progressText.text = "Could not upload the data. Try again...";
+                return;
+            }
             StartCoroutine(unityDBOperator.SetPlayerScore(score, 
                                                           playerNameInput.text, 
                                                           companyNameInput.text,

@@ -65,9 +65,9 @@ namespace Assets.Scripts.Physics.TerrainReaders
                 return EntryToArray(csvEntries.Last());
             }
 
-            // Both comparisons are strict. A row before and a row after always exist because time
-            // lies strictly between minTime and maxTime.
-            CsvEntry firstEntry = csvEntries.Last(x => time - x.Time > 0);
+            // A row at or before and a row after always exist because time lies strictly between
+            // minTime and maxTime; at a row's own time that row is the first entry.
+            CsvEntry firstEntry = csvEntries.Last(x => time - x.Time >= 0);
             CsvEntry secondEntry = csvEntries.First(x => x.Time - time > 0);
             return Interpolate(time, firstEntry, secondEntry);
         }
