@@ -10,7 +10,6 @@ using Management;
 using Player.Info;
 using Scoring.Managers;
 using Updaters;
-using UnityEngine;
 
 namespace Host
 {
@@ -77,11 +76,11 @@ namespace Host
         /// Adds a component whose class is internal to the game (settings and level properties), on
         /// its own object named after it.
         /// </summary>
-        private static Component AddInternal(string typeName, params (string field, object value)[] fields)
+        private static void AddInternal(string typeName, params (string field, object value)[] fields)
         {
             var type = typeof(LevelManager).Assembly.GetType(typeName, true);
             var add = typeof(SceneKit).GetMethod(nameof(SceneKit.Add)).MakeGenericMethod(type);
-            return (Component)add.Invoke(null, new object[] { SceneKit.Obj(type.Name), fields });
+            add.Invoke(null, new object[] { SceneKit.Obj(type.Name), fields });
         }
     }
 }

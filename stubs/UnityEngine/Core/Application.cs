@@ -109,9 +109,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
         Return = 13,
         Escape = 27,
         Space = 32,
@@ -127,10 +124,6 @@ namespace UnityEngine
     public enum TouchPhase
     {
         Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled,
     }
 
     public struct Touch
@@ -147,8 +140,6 @@ namespace UnityEngine
         private static bool frameTouch;
 
         public static bool GetKeyDown(KeyCode key) => frameKeys.Contains(key);
-
-        public static bool GetKey(KeyCode key) => frameKeys.Contains(key);
 
         public static int touchCount => frameTouch ? 1 : 0;
 

@@ -30,8 +30,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class TextAreaAttribute : Attribute
     {
-        public TextAreaAttribute() { }
-
         public TextAreaAttribute(int minLines, int maxLines) { }
     }
 
@@ -41,8 +39,6 @@ namespace UnityEngine
         public string fileName { get; set; }
 
         public string menuName { get; set; }
-
-        public int order { get; set; }
     }
 
     /// <summary>AddComponent adds the named components first when the object lacks them.</summary>
@@ -50,14 +46,7 @@ namespace UnityEngine
     public sealed class RequireComponent : Attribute
     {
         public Type m_Type0;
-        public Type m_Type1;
-        public Type m_Type2;
 
         public RequireComponent(Type requiredComponent) => m_Type0 = requiredComponent;
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) => m_Type1 = requiredComponent2;
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-            : this(requiredComponent, requiredComponent2) => m_Type2 = requiredComponent3;
     }
 }

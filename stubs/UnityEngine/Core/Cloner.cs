@@ -67,7 +67,6 @@ namespace UnityEngine
             {
                 activeSelfField = source.activeSelf,
                 layer = source.layer,
-                tag = source.tag,
             };
             map[source] = clone;
             map[source.transform] = clone.transform;

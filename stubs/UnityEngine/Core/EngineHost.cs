@@ -62,7 +62,6 @@ namespace UnityEngine
             posted.Clear();
             Time.Reset();
             Input.Reset();
-            Physics2D.ignored.Clear();
             PlayerPrefs.Unload();
             QuitRequested = false;
             lastFrameStart = -1;

@@ -17,12 +17,6 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, false) { }
 
-        public GameObject(string name, params Type[] components) : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0)
-        {
-            foreach (var type in components)
-                AddComponent(type);
-        }
-
         internal GameObject(string name, bool rect)
         {
             this.name = name;
@@ -37,16 +31,12 @@ namespace UnityEngine
 
         public int layer { get; set; }
 
-        public string tag { get; set; } = "Untagged";
-
         public bool activeSelf => activeSelfField;
 
         public bool activeInHierarchy => activeSelfField && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 
         /// <summary>True for prefabs made with EngineHost.CreatePrefab and everything under them.</summary>
         internal bool IsAsset => transform.root.gameObject.assetRoot;
-
-        public bool CompareTag(string tag) => this.tag == tag;
 
         /// <summary>Activating runs Awake/OnEnable on the newly active parts; deactivating runs OnDisable and stops their coroutines.</summary>
         public void SetActive(bool value)
@@ -73,47 +63,10 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>()
-        {
-            var result = new List<T>();
-            foreach (var c in components)
-                if (c is T t && !c.destroyed)
-                    result.Add(t);
-            return result.ToArray();
-        }
-
         public bool TryGetComponent<T>(out T component)
         {
             component = GetComponent<T>();
             return component != null;
-        }
-
-        /// <summary>Depth first from this object; inactive objects are skipped unless asked for.</summary>
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            if (!includeInactive && !activeInHierarchy)
-                return default;
-            var found = GetComponent<T>();
-            if (found != null)
-                return found;
-            foreach (var child in transform.children)
-            {
-                found = child.gameObject.GetComponentInChildren<T>(includeInactive);
-                if (found != null)
-                    return found;
-            }
-            return default;
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; !(t is null); t = t.parent)
-            {
-                var found = t.gameObject.GetComponent<T>();
-                if (found != null)
-                    return found;
-            }
-            return default;
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -122,9 +75,8 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (var require in type.GetCustomAttributes<RequireComponent>(true))
-                foreach (var needed in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-                    if (needed != null && !needed.IsAbstract && GetComponent(needed) is null)
-                        AddComponent(needed);
+                if (require.m_Type0 != null && !require.m_Type0.IsAbstract && GetComponent(require.m_Type0) is null)
+                    AddComponent(require.m_Type0);
             if (type == typeof(RectTransform))
                 return ToRectTransform();
             if (typeof(Transform).IsAssignableFrom(type))

@@ -153,28 +153,7 @@ namespace UnityEngine
     /// <summary>A background operation a coroutine can wait for.</summary>
     public class AsyncOperation : YieldInstruction
     {
-        private Action<AsyncOperation> completedHandlers;
-
         public bool isDone { get; private set; }
-
-        public float progress { get; private set; }
-
-        public bool allowSceneActivation = true;
-
-        /// <summary>Raised on completion; a handler added after completion runs at once.</summary>
-        public event Action<AsyncOperation> completed
-        {
-            add
-            {
-                if (isDone)
-                    value?.Invoke(this);
-                else
-                    completedHandlers += value;
-            }
-            remove => completedHandlers -= value;
-        }
-
-        internal void SetProgress(float p) => progress = p;
 
         /// <summary>Call on the main thread.</summary>
         internal void Complete()
@@ -182,10 +161,6 @@ namespace UnityEngine
             if (isDone)
                 return;
             isDone = true;
-            progress = 1f;
-            var handlers = completedHandlers;
-            completedHandlers = null;
-            handlers?.Invoke(this);
         }
     }
 }

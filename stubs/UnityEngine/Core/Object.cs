@@ -35,15 +35,9 @@ namespace UnityEngine
                 go.transform.root.gameObject.persistent = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object =>
-            Cloner.Instantiate(original, null, null, null);
-
         /// <summary>The clone keeps the original's local position, rotation and scale under the parent.</summary>
         public static T Instantiate<T>(T original, Transform parent) where T : Object =>
             Cloner.Instantiate(original, parent, null, null);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            Cloner.Instantiate(original, null, position, rotation);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
             Cloner.Instantiate(original, parent, position, rotation);
@@ -101,27 +95,13 @@ namespace UnityEngine
 
         public Transform transform => owner?.transform;
 
-        public string tag
-        {
-            get => owner.tag;
-            set => owner.tag = value;
-        }
-
         internal virtual bool IsEnabled => true;
 
         private protected override string GetName() => owner?.name;
 
         private protected override void SetName(string value) => owner.name = value;
 
-        public bool CompareTag(string tag) => owner.CompareTag(tag);
-
         public T GetComponent<T>() => owner.GetComponent<T>();
-
-        public T[] GetComponents<T>() => owner.GetComponents<T>();
-
-        public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
-
-        public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
 
         public bool TryGetComponent<T>(out T component) => owner.TryGetComponent(out component);
     }

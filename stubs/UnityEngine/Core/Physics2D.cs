@@ -11,25 +11,9 @@ namespace UnityEngine
         Impulse,
     }
 
-    public enum RigidbodyType2D
-    {
-        Dynamic,
-        Kinematic,
-        Static,
-    }
-
-    /// <summary>Each fixed step after FixedUpdate: a pending MovePosition, otherwise velocity (plus accumulated force for dynamic bodies) moves the transform.</summary>
+    /// <summary>Each fixed step after FixedUpdate: a pending MovePosition, otherwise velocity (plus accumulated force) moves the transform.</summary>
     public class Rigidbody2D : Component
     {
-        [SerializeField]
-        private float m_Mass = 1f;
-
-        [SerializeField]
-        private float m_GravityScale = 1f;
-
-        [SerializeField]
-        private RigidbodyType2D m_BodyType;
-
         private Vector2 force;
         private Vector2? moveTarget;
 
@@ -37,31 +21,10 @@ namespace UnityEngine
 
         public Vector2 centerOfMass { get; set; }
 
-        public float mass
-        {
-            get => m_Mass;
-            set => m_Mass = value;
-        }
-
-        /// <summary>Stored only: there is no gravity.</summary>
-        public float gravityScale
-        {
-            get => m_GravityScale;
-            set => m_GravityScale = value;
-        }
-
-        public RigidbodyType2D bodyType
-        {
-            get => m_BodyType;
-            set => m_BodyType = value;
-        }
-
-        private float InverseMass => m_Mass > 0f ? 1f / m_Mass : 1f;
-
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
             if (mode == ForceMode2D.Impulse)
-                velocity += force * InverseMass;
+                velocity += force;
             else
                 this.force += force;
         }
@@ -71,18 +34,14 @@ namespace UnityEngine
         internal void Simulate(float dt)
         {
             var t = transform;
-            if (m_BodyType != RigidbodyType2D.Static)
+            if (moveTarget.HasValue)
             {
-                if (moveTarget.HasValue)
-                {
-                    t.position = new Vector3(moveTarget.Value.x, moveTarget.Value.y, t.position.z);
-                }
-                else
-                {
-                    if (m_BodyType == RigidbodyType2D.Dynamic)
-                        velocity += force * InverseMass * dt;
-                    t.position += (Vector3)(velocity * dt);
-                }
+                t.position = new Vector3(moveTarget.Value.x, moveTarget.Value.y, t.position.z);
+            }
+            else
+            {
+                velocity += force * dt;
+                t.position += (Vector3)(velocity * dt);
             }
             force = Vector2.zero;
             moveTarget = null;
@@ -110,11 +69,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The first path.</summary>
-        public Vector2[] points => GetPath(0);
-
-        public Vector2[] GetPath(int index) => (Vector2[])m_Paths[index].Clone();
-
         /// <summary>Sets a path, adding paths when index is past the end.</summary>
         public void SetPath(int index, List<Vector2> points)
         {
@@ -126,18 +80,8 @@ namespace UnityEngine
 
     public class EdgeCollider2D : Collider2D
     {
-        [SerializeField]
-        private Vector2[] m_Points = { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) };
-
-        public Vector2[] points => (Vector2[])m_Points.Clone();
-
-        public bool SetPoints(List<Vector2> points)
-        {
-            if (points.Count < 2)
-                return false;
-            m_Points = points.ToArray();
-            return true;
-        }
+        /// <summary>Nothing is kept: there is no collision detection.</summary>
+        public bool SetPoints(List<Vector2> points) => points.Count >= 2;
     }
 
     /// <summary>What OnCollisionEnter2D receives: the other object.</summary>
@@ -146,27 +90,12 @@ namespace UnityEngine
         internal Collision2D(GameObject other) => gameObject = other;
 
         public GameObject gameObject { get; }
-
-        public Transform transform => gameObject.transform;
-
-        public Collider2D collider => gameObject.GetComponent<Collider2D>();
-
-        public Rigidbody2D rigidbody => gameObject.GetComponent<Rigidbody2D>();
     }
 
     public static class Physics2D
     {
-        internal static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
-
-        /// <summary>Recorded only; there is no collision detection.</summary>
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
-        {
-            var pair = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
-            if (ignore)
-                ignored.Add(pair);
-            else
-                ignored.Remove(pair);
-        }
+        /// <summary>Does nothing: there is no collision detection.</summary>
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { }
     }
 
     [Serializable]

@@ -51,14 +51,9 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) =>
             Get(key, "int") is string s ? int.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
 
-        public static float GetFloat(string key, float defaultValue = 0f) =>
-            Get(key, "float") is string s ? float.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
-
         public static string GetString(string key, string defaultValue = "") => Get(key, "string") ?? defaultValue;
 
         public static void SetInt(string key, int value) => Set(key, "int", value.ToString(CultureInfo.InvariantCulture));
-
-        public static void SetFloat(string key, float value) => Set(key, "float", value.ToString("R", CultureInfo.InvariantCulture));
 
         public static void SetString(string key, string value) => Set(key, "string", value ?? "");
 
@@ -92,10 +87,6 @@ namespace UnityEngine
     {
         private readonly byte[] data;
 
-        public TextAsset() : this(Array.Empty<byte>()) { }
-
-        public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text ?? "")) { }
-
         internal TextAsset(byte[] bytes) => data = bytes;
 
         public string text
@@ -106,8 +97,6 @@ namespace UnityEngine
                 return reader.ReadToEnd();
             }
         }
-
-        public byte[] bytes => (byte[])data.Clone();
     }
 
     public static class Resources

@@ -59,8 +59,6 @@ namespace UnityEngine
 
         public Transform GetChild(int index) => children[index];
 
-        public void SetParent(Transform parent) => SetParent(parent, true);
-
         /// <summary>With worldPositionStays the world position and rotation are kept, otherwise the local ones.</summary>
         public void SetParent(Transform parent, bool worldPositionStays)
         {
@@ -133,7 +131,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The Transform of UI objects; add it with AddComponent&lt;RectTransform&gt;() or new GameObject(name, typeof(RectTransform)).</summary>
+    /// <summary>The Transform of UI objects; add it with AddComponent&lt;RectTransform&gt;().</summary>
     public sealed class RectTransform : Transform
     {
         [SerializeField]

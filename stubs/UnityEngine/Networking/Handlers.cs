@@ -10,7 +10,6 @@ namespace UnityEngine.Networking
     {
         private byte[] received;
 
-        public virtual byte[] data => received;
         public virtual string text => received == null ? null : Encoding.UTF8.GetString(received);
 
         /// <summary>Worker thread: the whole body, and whether the request succeeded.</summary>
@@ -47,7 +46,6 @@ namespace UnityEngine.Networking
             }
         }
 
-        public override byte[] data => null;
         public override string text => null;
     }
 

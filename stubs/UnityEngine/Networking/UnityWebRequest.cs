@@ -15,7 +15,6 @@ namespace UnityEngine.Networking
     {
         public const string kHttpVerbGET = "GET";
         public const string kHttpVerbHEAD = "HEAD";
-        public const string kHttpVerbPOST = "POST";
 
         public enum Result
         {
@@ -50,7 +49,6 @@ namespace UnityEngine.Networking
         public bool useHttpContinue { get; set; } = true;
         public Result result { get; private set; } = Result.InProgress;
         public string error { get; private set; }
-        public long responseCode { get; private set; }
         public float downloadProgress { get; private set; }
         public bool isDone => operation != null && operation.isDone;
 
@@ -75,7 +73,7 @@ namespace UnityEngine.Networking
             {
                 throw new InvalidOperationException("UnityWebRequest has already been sent; create a new one");
             }
-            operation = new UnityWebRequestAsyncOperation(this);
+            operation = new UnityWebRequestAsyncOperation();
             HttpRequestMessage message;
             try
             {
@@ -83,7 +81,7 @@ namespace UnityEngine.Networking
             }
             catch (Exception e) when (e is UriFormatException || e is ArgumentException || e is NotSupportedException)
             {
-                EngineHost.Post(() => Finish(0, null, Result.ConnectionError, "Cannot resolve destination host"));
+                EngineHost.Post(() => Finish(null, Result.ConnectionError, "Cannot resolve destination host"));
                 return operation;
             }
             var handler = downloadHandler;
@@ -140,7 +138,6 @@ namespace UnityEngine.Networking
             }
             catch (Exception)
             {
-                code = 0;
                 outcome = Result.ConnectionError;
                 failure = cancel.IsCancellationRequested ? "Request aborted" : "Cannot connect to destination host";
             }
@@ -161,7 +158,7 @@ namespace UnityEngine.Networking
                     failure = e.Message;
                 }
             }
-            EngineHost.Post(() => Finish(code, headers, outcome, failure));
+            EngineHost.Post(() => Finish(headers, outcome, failure));
         }
 
         private async Task<byte[]> ReadBody(HttpResponseMessage response, CancellationToken token)
@@ -192,13 +189,11 @@ namespace UnityEngine.Networking
         {
             if (operation.isDone) return;
             downloadProgress = progress;
-            operation.SetProgress(progress);
         }
 
         /// <summary>Main thread.</summary>
-        private void Finish(long code, Dictionary<string, string> headers, Result outcome, string failure)
+        private void Finish(Dictionary<string, string> headers, Result outcome, string failure)
         {
-            responseCode = code;
             if (headers != null) responseHeaders = headers;
             result = outcome;
             error = failure;
@@ -219,11 +214,5 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        internal UnityWebRequestAsyncOperation(UnityWebRequest request)
-        {
-            webRequest = request;
-        }
-
-        public UnityWebRequest webRequest { get; }
     }
 }

@@ -37,11 +37,6 @@ public static class LeanTween
                 tween.done = true;
     }
 
-    public static void cancelAll()
-    {
-        cancelAll(false);
-    }
-
     // A GameObject argument reaches this overload through Object's conversion to bool.
     public static void cancelAll(bool callComplete)
     {

@@ -77,28 +77,9 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>No controller runs: the last state played stays current.</summary>
+    /// <summary>No controller runs: playing a state does nothing.</summary>
     public class Animator : Behaviour
     {
-        private string state;
-
-        public void Play(string stateName)
-        {
-            state = stateName;
-        }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(state);
-    }
-
-    public readonly struct AnimatorStateInfo
-    {
-        private readonly string name;
-
-        internal AnimatorStateInfo(string name)
-        {
-            this.name = name;
-        }
-
-        public bool IsName(string name) => name != null && name == this.name;
+        public void Play(string stateName) { }
     }
 }

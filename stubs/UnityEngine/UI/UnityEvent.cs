@@ -41,11 +41,6 @@ namespace UnityEngine.Events
             (calls ??= new List<Call>()).Add(new Call { target = target, method = target is null ? null : action.Method.Name, action = action });
         }
 
-        private protected void RemoveCall(Delegate action)
-        {
-            calls?.RemoveAll(c => action.Equals(Resolve(c, action.GetType())));
-        }
-
         private protected List<Delegate> Listeners(Type actionType)
         {
             var listeners = new List<Delegate>();
@@ -58,11 +53,6 @@ namespace UnityEngine.Events
                     listeners.Add(action);
             }
             return listeners;
-        }
-
-        public void RemoveAllListeners()
-        {
-            calls?.Clear();
         }
 
         /// <summary>A cloned call has only its target and method name: the method is looked up again.</summary>
@@ -87,8 +77,6 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) => AddCall(call);
 
-        public void RemoveListener(UnityAction call) => RemoveCall(call);
-
         public void Invoke()
         {
             foreach (var call in Listeners(typeof(UnityAction)))
@@ -100,8 +88,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => AddCall(call);
-
-        public void RemoveListener(UnityAction<T0> call) => RemoveCall(call);
 
         public void Invoke(T0 arg0)
         {
