@@ -51,9 +51,9 @@ namespace Host
             SceneKit.Add<AssetBundleLoaderFactory>(loaders,
                 ("serverBaseUrl", HostOptions.Server + GameData.AssetsFolder),
                 ("signature", string.Empty));
-            AddInternal("GameBehaviour.GeneralDebug.DebugSettings", ("assetBundleLoadVerbose", false));
-            AddInternal("GameBehaviour.GeneralSettings.GeneralSettings", ("targetFPS", 30));
-            AddInternal("LevelManagement.GameLevelPropertiesManager");
+            SceneKit.AddInternal(SceneKit.Obj("DebugSettings"), "GameBehaviour.GeneralDebug.DebugSettings", ("assetBundleLoadVerbose", false));
+            SceneKit.AddInternal(SceneKit.Obj("GeneralSettings"), "GameBehaviour.GeneralSettings.GeneralSettings", ("targetFPS", 30));
+            SceneKit.AddInternal(SceneKit.Obj("GameLevelPropertiesManager"), "LevelManagement.GameLevelPropertiesManager");
             SceneKit.Add<UpdatesManager>(SceneKit.Obj("UpdatesManager"),
                 ("loadingSceneName", "Loading"));
 
@@ -70,17 +70,6 @@ namespace Host
             SceneKit.Set(connection, "host", server.Host);
             SceneKit.Set(connection, "port", (uint)server.Port);
             return connection;
-        }
-
-        /// <summary>
-        /// Adds a component whose class is internal to the game (settings and level properties), on
-        /// its own object named after it.
-        /// </summary>
-        private static void AddInternal(string typeName, params (string field, object value)[] fields)
-        {
-            var type = typeof(LevelManager).Assembly.GetType(typeName, true);
-            var add = typeof(SceneKit).GetMethod(nameof(SceneKit.Add)).MakeGenericMethod(type);
-            add.Invoke(null, new object[] { SceneKit.Obj(type.Name), fields });
         }
     }
 }

@@ -70,7 +70,7 @@ namespace Host
                 var button = SceneKit.Add<Button>(go);
                 SceneKit.Add<Image>(go);
                 var highlight = Img($"LevelButton{i + 1}Highlight", go, new Color(1f, 1f, 1f, 0f));
-                var label = Text($"LevelButton{i + 1}Name", go, "");
+                var label = SceneKit.Text($"LevelButton{i + 1}Name", go, "");
                 var highlightable = SceneKit.Add<HighlightableLevelButton>(go,
                     ("level", level), ("button", button), ("highlightImage", highlight));
                 reactives.Add(SceneKit.Add<OnReactPointerEnterLevelButton>(go,
@@ -128,10 +128,10 @@ namespace Host
             var levelPanel = SceneKit.Add<LevelPanel>(panel,
                 ("levelData", GameData.StoryDB),
                 ("textureBackground", background),
-                ("categoryText", Text("LevelCategoryText", panel, "")),
-                ("levelName", Text("LevelNameText", panel, "")),
-                ("locationText", Text("LevelLocationText", panel, "")),
-                ("levelDescription", Text("LevelDescriptionText", panel, "")),
+                ("categoryText", SceneKit.Text("LevelCategoryText", panel, "")),
+                ("levelName", SceneKit.Text("LevelNameText", panel, "")),
+                ("locationText", SceneKit.Text("LevelLocationText", panel, "")),
+                ("levelDescription", SceneKit.Text("LevelDescriptionText", panel, "")),
                 ("extraIcon", Img("ExtraIcon", panel, Color.white)));
             Btn("NextButton", panel, levelPanel.Next);
             Btn("PrevButton", panel, levelPanel.Prev);
@@ -170,17 +170,17 @@ namespace Host
 
             var playerItem = EngineHost.CreatePrefab("PlayerRankingItem");
             var playerPrefab = SceneKit.Add<PlayerRankingPanel>(playerItem,
-                ("rankText", Text("Rank", playerItem, "")),
-                ("playerNameText", Text("Player", playerItem, "")),
-                ("companyNameText", Text("Company", playerItem, "")),
-                ("scoreText", Text("Score", playerItem, "")));
+                ("rankText", SceneKit.Text("Rank", playerItem, "")),
+                ("playerNameText", SceneKit.Text("Player", playerItem, "")),
+                ("companyNameText", SceneKit.Text("Company", playerItem, "")),
+                ("scoreText", SceneKit.Text("Score", playerItem, "")));
             RankingView<PlayersRankingPanel, PlayerRankingPanel>("PlayersRanking", rankings, playerPrefab);
 
             var companyItem = EngineHost.CreatePrefab("CompanyRankingItem");
             var companyPrefab = SceneKit.Add<CompanyRankingPanel>(companyItem,
-                ("rankText", Text("Rank", companyItem, "")),
-                ("companyNameText", Text("Company", companyItem, "")),
-                ("scoreText", Text("Score", companyItem, "")));
+                ("rankText", SceneKit.Text("Rank", companyItem, "")),
+                ("companyNameText", SceneKit.Text("Company", companyItem, "")),
+                ("scoreText", SceneKit.Text("Score", companyItem, "")));
             RankingView<CompaniesRankingPanel, CompanyRankingPanel>("CompaniesRanking", rankings, companyPrefab);
         }
 
@@ -212,7 +212,7 @@ namespace Host
             var buttonObject = SceneKit.Obj("UpdateButton", go);
             var update = SceneKit.Add<UpdateButton>(go,
                 ("button", buttonObject),
-                ("text", Text("UpdateText", buttonObject, "Update available")));
+                ("text", SceneKit.Text("UpdateText", buttonObject, "Update available")));
             SceneKit.Add<Button>(buttonObject).onClick.AddListener(update.LaunchUpdate);
 
             var close = SceneKit.Obj("CloseButton", canvas);
@@ -229,14 +229,7 @@ namespace Host
                 ("canvas", introCanvas),
                 ("background", Img("IntroBackground", introCanvas, Color.black)),
                 ("logo", Img("IntroLogo", introCanvas, Color.white)),
-                ("titleText", Text("IntroTitle", introCanvas, "Runner")));
-        }
-
-        private static TextMeshProUGUI Text(string name, GameObject parent, string text)
-        {
-            var label = SceneKit.Add<TextMeshProUGUI>(SceneKit.Obj(name, parent));
-            label.text = text;
-            return label;
+                ("titleText", SceneKit.Text("IntroTitle", introCanvas, "Runner")));
         }
 
         private static Image Img(string name, GameObject parent, Color color)

@@ -172,7 +172,7 @@ namespace Host
             // HUD: distance, health and the pause toggle.
             var hud = SceneKit.Obj("HUD");
             hud.AddComponent<RectTransform>().sizeDelta = new Vector2(1920f, 1080f);
-            var distanceText = Text("DistanceText", hud, "PK+0,000");
+            var distanceText = SceneKit.Text("DistanceText", hud, "PK+0,000");
             SceneKit.Add<BaseDistanceText>(distanceText.gameObject, ("distanceCounter", distance), ("text", distanceText));
             var icons = SceneKit.Obj("HealthIcons", hud);
             var lostHealthPoint = SceneKit.Obj("LostHealthPoint", hud);
@@ -362,12 +362,8 @@ namespace Host
             var image = SceneKit.Add<Image>(go);
             var pauseIcon = new Sprite { name = "pause_icon" };
             image.sprite = pauseIcon;
-            var type = typeof(BaseEndgameController).Assembly.GetType("UIElements.General.PauseToggles.ChangeIconPauseToggle", true);
-            var add = typeof(SceneKit).GetMethod(nameof(SceneKit.Add)).MakeGenericMethod(type);
-            add.Invoke(null, new object[] { go, new (string, object)[]
-            {
-                ("toggle", toggle), ("image", image), ("pauseIcon", pauseIcon), ("playIcon", new Sprite { name = "play_icon" })
-            } });
+            SceneKit.AddInternal(go, "UIElements.General.PauseToggles.ChangeIconPauseToggle",
+                ("toggle", toggle), ("image", image), ("pauseIcon", pauseIcon), ("playIcon", new Sprite { name = "play_icon" }));
             return go;
         }
 
@@ -376,7 +372,7 @@ namespace Host
             var holder = SceneKit.Obj("DiscoverEndgame", hud);
             var panel = SceneKit.Obj("DiscoverEndgamePanel", holder, false);
             var background = SceneKit.Add<Image>(panel);
-            var distanceText = Text("DiscoverDistanceText", panel, "");
+            var distanceText = SceneKit.Text("DiscoverDistanceText", panel, "");
             var mapButton = ButtonObject("DiscoverMapButton", panel);
             var texts = SceneKit.Add<BaseEndgamePanelTexts>(holder,
                 ("distanceCalculatorController", distance),
@@ -399,13 +395,13 @@ namespace Host
             var holder = SceneKit.Obj("CompeteEndgame", hud);
             var panel = SceneKit.Obj("CompeteEndgamePanel", holder, false);
             var background = SceneKit.Add<Image>(panel);
-            var distanceText = Text("CompeteDistanceText", panel, "");
-            var scoreText = Text("CompeteScoreText", panel, "");
-            var bestScoreText = Text("BestScoreText", panel, "");
-            var bestScoreReachedText = Text("BestScoreReachedText", panel, "New best score!");
+            var distanceText = SceneKit.Text("CompeteDistanceText", panel, "");
+            var scoreText = SceneKit.Text("CompeteScoreText", panel, "");
+            var bestScoreText = SceneKit.Text("BestScoreText", panel, "");
+            var bestScoreReachedText = SceneKit.Text("BestScoreReachedText", panel, "New best score!");
             var playerName = InputField("PlayerNameInput", panel);
             var companyName = InputField("CompanyNameInput", panel);
-            var progressText = Text("ProgressText", panel, "");
+            var progressText = SceneKit.Text("ProgressText", panel, "");
             progressText.gameObject.SetActive(false);
             var saveButton = ButtonObject("SaveExitButton", panel);
             var mapButton = ButtonObject("CompeteMapButton", panel);
@@ -439,13 +435,6 @@ namespace Host
             companyName.onValueChanged.AddListener(_ => bestScoreTexts.CheckExitButton());
             saveButton.onClick.AddListener(bestScoreTexts.SaveScoreAndExit);
             mapButton.onClick.AddListener(endgamePanel.GoToMap);
-        }
-
-        private static TextMeshProUGUI Text(string name, GameObject parent, string text)
-        {
-            var label = SceneKit.Add<TextMeshProUGUI>(SceneKit.Obj(name, parent));
-            label.text = text;
-            return label;
         }
 
         private static TMP_InputField InputField(string name, GameObject parent)

@@ -42,8 +42,7 @@ namespace Game.Tests
         {
             var go = SceneKit.Obj("AssetLoaders");
             SceneKit.Add<AuxAssetLoader>(go);
-            var settings = typeof(AuxAssetLoader).Assembly.GetType("GameBehaviour.GeneralDebug.DebugSettings");
-            typeof(SceneKit).GetMethod(nameof(SceneKit.Add)).MakeGenericMethod(settings).Invoke(null, new object[] { go, new (string, object)[0] });
+            SceneKit.AddInternal(go, "GameBehaviour.GeneralDebug.DebugSettings");
             return SceneKit.Add<AssetBundleLoaderFactory>(go, ("serverBaseUrl", serverBaseUrl));
         }
 

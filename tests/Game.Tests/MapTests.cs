@@ -3,7 +3,6 @@ using System.Net.Http;
 using System.Text;
 using Host;
 using LevelManagement;
-using Player.Info;
 using TMPro;
 using UIElements.Ranking;
 using UnityEngine;

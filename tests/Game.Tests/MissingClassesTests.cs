@@ -269,9 +269,7 @@ namespace Game.Tests
                 SceneKit.Add<AssetBundleLoaderFactory>(managers);
                 SceneKit.Add<AuxAssetLoader>(managers);
                 // DebugSettings is internal to the game; the loaders read it.
-                typeof(GameObject).GetMethods().Single(x => x.Name == "AddComponent" && x.IsGenericMethodDefinition)
-                    .MakeGenericMethod(typeof(AuxAssetLoader).Assembly.GetType("GameBehaviour.GeneralDebug.DebugSettings"))
-                    .Invoke(managers, null);
+                SceneKit.AddInternal(managers, "GameBehaviour.GeneralDebug.DebugSettings");
 
                 source = SceneKit.Asset<AssetBundleImageSource>(("assetBundleSubpath", "frames"), ("assetLoadType", AssetLoadType.PersistentPath));
                 var keyType = typeof(AssetBundleItemSource<Texture2D>).GetNestedType("LoadBreakFrameKey", BindingFlags.NonPublic).MakeGenericType(typeof(Texture2D));
