@@ -83,6 +83,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LevelButtonPlaysItsLevelInDiscovery()
+        {
+            Map();
+            Click("LevelButton2");
+            Assert.Equal(GameMode.Discovery, GameModeManager.Instance.GameMode);
+            Assert.Same(LevelManager.Instance.Levels[1], LevelManager.Instance.CurrentLevel);
+            Assert.True(EngineHost.RunUntil(() => Scenes.Active == "Runner", 5));
+        }
+
+        [Fact]
         public void CompetitionStartsAtTheFirstLevel()
         {
             Map();

@@ -79,12 +79,13 @@ namespace UIElements.Menu_Scene.Buttons
         }
 
         /// <summary>
-        /// Goes to a new level.
+        /// Goes to a new level in Discovery mode, as the discover panel does.
         /// </summary>
         public void PlayLevel()
         {
             // Needs LevelManager.Instance; Start disables the component but does not stop this
             // call.
+            GameModeManager.Instance.SetGameMode(GameMode.Discovery);
             LevelManager.Instance.GoToLevel(level);
         }
     }
