@@ -55,7 +55,8 @@ namespace Host
             SceneKit.AddInternal(SceneKit.Obj("GeneralSettings"), "GameBehaviour.GeneralSettings.GeneralSettings", ("targetFPS", 30));
             SceneKit.AddInternal(SceneKit.Obj("GameLevelPropertiesManager"), "LevelManagement.GameLevelPropertiesManager");
             SceneKit.Add<UpdatesManager>(SceneKit.Obj("UpdatesManager"),
-                ("loadingSceneName", "Loading"));
+                ("loadingSceneName", "Loading"),
+                ("checkUpdatesSeconds", 30f));
 
             SceneKit.Add<ManagerLoader>(SceneKit.Obj("ManagerLoader"),
                 ("levelManager", levelManager),

@@ -1,5 +1,6 @@
 using AssetBundleControl.LocalDownloads;
 using System;
+using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -7,13 +8,17 @@ namespace Updaters
 {
     /// <summary>
     /// Survives scene loads and reports the updates the game knows of: the level bundles that
-    /// AssetDownloadManager finds newer on the server. LaunchUpdate opens the loading scene, which
-    /// downloads them and returns to the map.
+    /// AssetDownloadManager finds newer on the server, at boot and again every checkUpdatesSeconds
+    /// while the game runs. LaunchUpdate opens the loading scene, which downloads them and returns
+    /// to the map.
     /// </summary>
     public class UpdatesManager : MonoBehaviour
     {
         [SerializeField]
         private string loadingSceneName;
+
+        [SerializeField]
+        private float checkUpdatesSeconds = 30f;
 
         public static UpdatesManager Instance { get; private set; }
 
@@ -62,6 +67,23 @@ namespace Updaters
                     assetDownloadManager.DifferencesExist = false;
                 }
             };
+            StartCoroutine(CheckForUpdatesRoutine(assetDownloadManager));
+        }
+
+        /// <summary>
+        /// Runs AssetDownloadManager's check again every checkUpdatesSeconds, but only once the
+        /// last check or download left nothing to update and while no download is running.
+        /// </summary>
+        private IEnumerator CheckForUpdatesRoutine(AssetDownloadManager assetDownloadManager)
+        {
+            while (true)
+            {
+                yield return new WaitForSeconds(checkUpdatesSeconds);
+                if (assetDownloadManager.DifferencesExist == false && !assetDownloadManager.IsDownloading)
+                {
+                    yield return StartCoroutine(assetDownloadManager.CheckForDifferences());
+                }
+            }
         }
 
         public void LaunchUpdate()

@@ -22,15 +22,21 @@ namespace Game.Tests
         {
             if (server == null)
             {
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                listener.Stop();
-                var url = $"http://127.0.0.1:{port}";
+                var url = FreeUrl();
                 GameServer.ServerApp.Start(url);
                 server = url + "/";
             }
             return server;
+        }
+
+        /// <summary>A loopback base URL (no trailing '/') on a port that is free now.</summary>
+        public static string FreeUrl()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return $"http://127.0.0.1:{port}";
         }
 
         /// <summary>

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
@@ -6,6 +8,7 @@ using LevelManagement;
 using TMPro;
 using UIElements.Ranking;
 using UnityEngine;
+using Updaters;
 using UnityEngine.UI;
 using Xunit;
 
@@ -137,6 +140,47 @@ namespace Game.Tests
             var companies = Rows<CompanyRankingPanel>();
             Assert.Equal(new[] { "1", "MapCo1", "3600016" }, companies[0]);
             Assert.Equal(new[] { "2", "MapCo0", "2700012" }, companies[1]);
+        }
+
+        [Fact]
+        public void BundleMadeNewerOnTheServerShowsTheUpdateButtonWhichDownloadsIt()
+        {
+            // A server stand-in of its own, on a copy of the sample content.
+            var content = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            foreach (var file in Directory.GetFiles(GameServer.ServerApp.DefaultContentDir, "*", SearchOption.AllDirectories))
+            {
+                var copy = Path.Combine(content, Path.GetRelativePath(GameServer.ServerApp.DefaultContentDir, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            var url = GameFixture.FreeUrl();
+            GameServer.ServerApp.Start(url, content);
+            GameFixture.Boot(url + "/");
+            Assert.True(EngineHost.RunUntil(() => Scenes.Active == "Map", 30));
+
+            // A second start on the same data: Loading waits for the check, then has nothing to fetch.
+            var data = HostOptions.DataDir;
+            EngineHost.Reset();
+            HostOptions.DataDir = data;
+            Program.Start();
+            SceneKit.Set(UpdatesManager.Instance, "checkUpdatesSeconds", 1f);
+            Assert.True(EngineHost.RunUntil(() => Scenes.Active == "Map", 30));
+            EngineHost.Run(2f);
+            Assert.Null(EngineHost.FindActive("UpdateButton"));
+
+            // Last-Modified counts whole seconds: 2 s after the download the bundle is newer.
+            var bundle = Path.Combine(content, "AnyPlatform", "levels", "level2_alpha");
+            File.SetLastWriteTime(bundle, DateTime.Now);
+            Assert.True(EngineHost.RunUntil(() => EngineHost.FindActive("UpdateButton") != null, 5));
+            // Nothing downloads it before the click.
+            EngineHost.Run(1f);
+            Click("UpdateButton");
+            Assert.True(EngineHost.RunUntil(() => Scenes.Active == "Loading", 1));
+            Assert.True(EngineHost.RunUntil(() => Scenes.Active == "Map", 10));
+            EngineHost.Step();
+            Assert.Null(EngineHost.FindActive("UpdateButton"));
+            var local = Directory.GetFiles(HostOptions.DataDir, "level2_alpha", SearchOption.AllDirectories).Single();
+            Assert.True(File.GetLastWriteTime(local) >= File.GetLastWriteTime(bundle));
         }
 
         [Fact]

@@ -22,9 +22,7 @@ using Scoring.BestScorerRegister;
 using Scoring.LevelScorerControllers;
 using Scoring.Managers;
 using TMPro;
-using UIElements.Menu_Scene.Buttons;
 using UIElements.Runner_Scene.ScoringTexts;
-using Updaters;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Utils.Pooling;
@@ -164,40 +162,6 @@ namespace Game.Tests
             Assert.Equal(2, health.Health);
             EngineHost.Step();
             Assert.True(trigger == null);
-        }
-
-        [Fact]
-        public void UpdateButtonFollowsDifferencesAndLaunchOpensLoading()
-        {
-            GameObject button = null;
-            var loadingOpened = false;
-            Scene(() =>
-            {
-                var managers = SceneKit.Obj("Managers");
-                SceneKit.Add<AssetDownloadManager>(managers, ("downloadsDB", SceneKit.Asset<AssetBundleDownloadDB>()));
-                SceneKit.Add<UpdatesManager>(managers, ("loadingSceneName", "MissingClassesLoading"));
-                var panel = SceneKit.Obj("UpdatePanel");
-                button = SceneKit.Obj("UpdateButton", panel);
-                SceneKit.Add<UpdateButton>(panel, ("button", button), ("text", SceneKit.Add<TextMeshProUGUI>(button)));
-            });
-            EngineHost.RegisterScene("MissingClassesLoading", () =>
-            {
-                loadingOpened = true;
-                // What the loading screen does there: download, which succeeds with nothing to fetch.
-                AssetDownloadManager.Instance.StartDownload();
-            });
-            EngineHost.Step();
-            var downloads = AssetDownloadManager.Instance;
-            Assert.False(downloads.DifferencesExist);
-            Assert.False(button.activeSelf);
-
-            downloads.DifferencesExist = true;
-            Assert.True(button.activeSelf);
-            Assert.True(UpdatesManager.Instance.HasUpdates);
-
-            button.transform.parent.GetComponent<UpdateButton>().LaunchUpdate();
-            Assert.True(EngineHost.RunUntil(() => loadingOpened && downloads.DifferencesExist == false, 5));
-            Assert.False(UpdatesManager.Instance.HasUpdates);
         }
 
         [Fact]

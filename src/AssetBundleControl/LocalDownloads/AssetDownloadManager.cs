@@ -62,7 +62,7 @@ namespace AssetBundleControl.LocalDownloads
             }
         }
 
-        private bool IsDownloading { get; set; }
+        public bool IsDownloading { get; private set; }
 
         /// <summary>
         /// A second instance disables itself and leaves the first as Instance. DontDestroyOnLoad
@@ -105,7 +105,7 @@ namespace AssetBundleControl.LocalDownloads
         /// Stops at the first missing or outdated file, so true only says that at least one URL
         /// needs downloading. An empty URL list gives false.
         /// </summary>
-        private IEnumerator CheckForDifferences()
+        public IEnumerator CheckForDifferences()
         {
             var urlsToDownload = downloadsDB.UrlsToDownload();
             numberOfDownloads = urlsToDownload.Count;

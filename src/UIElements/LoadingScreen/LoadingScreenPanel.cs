@@ -69,17 +69,36 @@ namespace UIElements.LoadingScreen
             }
             else
             {
-                assetDownloadManager.OnDifferencesExist += (_, result) =>
+                assetDownloadManager.OnDifferencesExist += OnDifferencesExist;
+            }
+        }
+
+        /// <summary>
+        /// The persistent AssetDownloadManager outlives this screen, so its handlers are removed
+        /// with it: a later check or download must not reach a destroyed panel.
+        /// </summary>
+        private void OnDestroy()
+        {
+            var assetDownloadManager = AssetDownloadManager.Instance;
+            if (assetDownloadManager == null)
             {
-                if (result == false)
-                {
-                    DisableWarnAndDownload();
-                }
-                else
-                {
-                    CheckConnectivityAndStartDownload();
-                }
-            };
+                return;
+            }
+
+            assetDownloadManager.OnDifferencesExist -= OnDifferencesExist;
+            assetDownloadManager.OnProgressReport -= OnProgressReport;
+            assetDownloadManager.OnDownloadResult -= OnDownloadResult;
+        }
+
+        private void OnDifferencesExist(object sender, bool result)
+        {
+            if (result == false)
+            {
+                DisableWarnAndDownload();
+            }
+            else
+            {
+                CheckConnectivityAndStartDownload();
             }
         }
 
@@ -126,37 +145,40 @@ namespace UIElements.LoadingScreen
 
             // The handlers are added on every call, so each call to StartDownload adds another set
             // of subscriptions.
-            assetDownloadManager.OnProgressReport += (_, value) =>
-            {
-                sliderTargetValue = value;
-                // Progress strictly between 0 and 1 shows "Downloading levels..."; exactly 0 or 1
-                // shows "Loading...".
-                if (value > 0.0f && value < 1.0f)
-                {
-                    workingText.SetText("Downloading levels...");
-                }
-                else
-                {
-                    workingText.SetText("Loading...");
-                }
-            };
-
-            assetDownloadManager.OnDownloadResult += (_, result) =>
-            {
-                // A failed download leaves the user on this screen showing the message; a
-                // successful one loads mapSceneName.
-                if (result == false)
-                {
-                    workingText.SetText("Could not establish connection. Try again later.");
-                }
-                else
-                {
-                    SceneManager.LoadScene(mapSceneName);
-                }
-            };
+            assetDownloadManager.OnProgressReport += OnProgressReport;
+            assetDownloadManager.OnDownloadResult += OnDownloadResult;
 
             assetDownloadManager.StartDownload();
             StartCoroutine(ChangeTextureRoutine());
+        }
+
+        private void OnProgressReport(object sender, float value)
+        {
+            sliderTargetValue = value;
+            // Progress strictly between 0 and 1 shows "Downloading levels..."; exactly 0 or 1
+            // shows "Loading...".
+            if (value > 0.0f && value < 1.0f)
+            {
+                workingText.SetText("Downloading levels...");
+            }
+            else
+            {
+                workingText.SetText("Loading...");
+            }
+        }
+
+        private void OnDownloadResult(object sender, bool result)
+        {
+            // A failed download leaves the user on this screen showing the message; a
+            // successful one loads mapSceneName.
+            if (result == false)
+            {
+                workingText.SetText("Could not establish connection. Try again later.");
+            }
+            else
+            {
+                SceneManager.LoadScene(mapSceneName);
+            }
         }
 
         /// <summary>
