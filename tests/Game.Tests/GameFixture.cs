@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using Host;
 using UnityEngine;
 
@@ -22,21 +20,11 @@ namespace Game.Tests
         {
             if (server == null)
             {
-                var url = FreeUrl();
+                var url = $"http://127.0.0.1:{Net.FreePort()}";
                 GameServer.ServerApp.Start(url);
                 server = url + "/";
             }
             return server;
-        }
-
-        /// <summary>A loopback base URL (no trailing '/') on a port that is free now.</summary>
-        public static string FreeUrl()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return $"http://127.0.0.1:{port}";
         }
 
         /// <summary>
@@ -49,6 +37,15 @@ namespace Game.Tests
             HostOptions.Platform = platform;
             HostOptions.MobileData = mobileData;
             HostOptions.DataDir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            Program.Start();
+        }
+
+        /// <summary>Starts the game again, as a next run on the same data folder and server.</summary>
+        public static void Restart()
+        {
+            var data = HostOptions.DataDir;
+            EngineHost.Reset();
+            HostOptions.DataDir = data;
             Program.Start();
         }
 

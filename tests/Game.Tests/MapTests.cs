@@ -46,10 +46,7 @@ namespace Game.Tests
             Assert.Equal("Acme", PlayerPrefs.GetString("company"));
 
             // Next run with the same data: the panel stays closed and opens with the saved names.
-            var data = HostOptions.DataDir;
-            EngineHost.Reset();
-            HostOptions.DataDir = data;
-            Program.Start();
+            GameFixture.Restart();
             Assert.True(EngineHost.RunUntil(() => Scenes.Active == "Map", 30));
             EngineHost.Run(0.1f);
             Assert.Null(EngineHost.FindActive("PlayerInfoPanel"));
@@ -153,16 +150,12 @@ namespace Game.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(copy));
                 File.Copy(file, copy);
             }
-            var url = GameFixture.FreeUrl();
-            GameServer.ServerApp.Start(url, content);
-            GameFixture.Boot(url + "/");
+            Net.OwnServer(out int port, content);
+            GameFixture.Boot($"http://127.0.0.1:{port}/");
             Assert.True(EngineHost.RunUntil(() => Scenes.Active == "Map", 30));
 
             // A second start on the same data: Loading waits for the check, then has nothing to fetch.
-            var data = HostOptions.DataDir;
-            EngineHost.Reset();
-            HostOptions.DataDir = data;
-            Program.Start();
+            GameFixture.Restart();
             SceneKit.Set(UpdatesManager.Instance, "checkUpdatesSeconds", 1f);
             Assert.True(EngineHost.RunUntil(() => Scenes.Active == "Map", 30));
             EngineHost.Run(2f);

@@ -40,8 +40,7 @@ namespace Game.Tests
             Assert.Equal(12, Directory.GetFiles(HostOptions.DataDir, "*", SearchOption.AllDirectories).Count(f => f.Contains("AssetsJuego")));
 
             // A second start on the same data finds no differences and still opens the map.
-            EngineHost.Reset();
-            Program.Start();
+            GameFixture.Restart();
             Assert.Null(AssetDownloadManager.Instance.DifferencesExist);
             Assert.True(EngineHost.RunUntil(() => AssetDownloadManager.Instance.DifferencesExist != null, 10));
             Assert.False(AssetDownloadManager.Instance.DifferencesExist);

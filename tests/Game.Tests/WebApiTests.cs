@@ -30,11 +30,11 @@ namespace Game.Tests
             return port;
         }
 
-        /// <summary>A server stand-in of its own (fresh scores) on a free loopback port.</summary>
-        public static WebApplication OwnServer(out int port)
+        /// <summary>A server stand-in of its own (fresh scores, the given content) on a free loopback port.</summary>
+        public static WebApplication OwnServer(out int port, string contentDir = null)
         {
             port = FreePort();
-            return GameServer.ServerApp.Start($"http://127.0.0.1:{port}");
+            return GameServer.ServerApp.Start($"http://127.0.0.1:{port}", contentDir);
         }
 
         public static void Stop(WebApplication app)
