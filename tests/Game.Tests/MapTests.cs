@@ -6,6 +6,7 @@ using System.Text;
 using Host;
 using LevelManagement;
 using TMPro;
+using UIElements.Menu_Scene.Panels.LevelNamePanels.EventReactiveLevelNamePanel;
 using UIElements.Ranking;
 using UnityEngine;
 using Updaters;
@@ -182,11 +183,18 @@ namespace Game.Tests
             Map();
             var name = EngineHost.FindActive("LevelNameTextReactive").GetComponent<TMP_Text>();
             Assert.Equal(0f, name.color.a);
+            // A handler added to the panel at runtime takes part too.
+            var added = SceneKit.Add<LevelNameTextReactive>(SceneKit.Obj("AddedName"), ("levelText", SceneKit.Add<TextMeshProUGUI>(SceneKit.Obj("AddedLabel"))));
+            EngineHost.Step();
+            var panel = EngineHost.FindActive("LevelNamePanelReactive").GetComponent<LevelNamePanelReactive>();
+            panel.Add(added);
+            Assert.Contains(added, panel.GetChildren());
 
             EngineHost.PointerEnter(EngineHost.FindActive("LevelButton2"));
             EngineHost.Run(0.4f);
             Assert.Equal(LevelManager.Instance.Levels[1].LevelName, name.text);
             Assert.Equal(1f, name.color.a, 2);
+            Assert.Equal(1f, EngineHost.FindActive("AddedLabel").GetComponent<TMP_Text>().color.a, 2);
 
             // Meanwhile the backdrop plays its frames from the StreamingAssets bundle.
             var backdrop = EngineHost.FindActive("MapBackdrop").GetComponent<RawImage>();

@@ -15,6 +15,7 @@ using Environment.ImageSources.Sources;
 using GameBehaviour.RunnerScene.Endgame;
 using Host;
 using LevelManagement;
+using Physics.Gravity;
 using Player.Lifetime;
 using PowerUps.Behavior;
 using PowerUps.Triggers;
@@ -177,6 +178,22 @@ namespace Game.Tests
             Assert.Equal(new[] { 10f, 1f, 0.5f, -2f }, reader.GetTerrainPoints(0f));
             Assert.Equal(new[] { 0f, 0f, 0f, 0f }, reader.GetTerrainPoints(9f));
             File.Delete(file);
+        }
+
+        [Fact]
+        public void CenterOfMassTunerMovesTheCenterToItsMarkerInACopy()
+        {
+            GameObject copy = null;
+            Scene(() =>
+            {
+                var prefab = EngineHost.CreatePrefab("Tuned");
+                var marker = SceneKit.Obj("Marker", prefab);
+                marker.transform.localPosition = new Vector3(1, 2, 0);
+                SceneKit.Add<CenterOfMassTuner>(prefab, ("centerOfMassMarker", marker.transform), ("rb", SceneKit.Add<Rigidbody2D>(prefab)));
+                copy = UnityEngine.Object.Instantiate(prefab, null);
+            });
+            EngineHost.Step();
+            Assert.Equal(new Vector2(1, 2), copy.GetComponent<Rigidbody2D>().centerOfMass);
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
+using Assets.Scripts.PowerUps.Spawning;
 using DataAccessLayer.WebAPI;
 using Environment.ImageTransitioners;
 using Host;
@@ -173,7 +174,10 @@ namespace Game.Tests
         [Fact]
         public void HealByPickupAndByTrigger()
         {
-            Play(GameMode.Competition);
+            // A spawn rate of 0, which the inspector allows, spawns on every level change as 1 does.
+            Load(GameMode.Competition);
+            SceneKit.Set(EngineHost.FindActive("PickupSpawner").GetComponent<SimpleSpawner>(), "spawnRate", 0);
+            Assert.True(EngineHost.RunUntil(() => Transitioner.CurrentFrame != null, 10));
             Hit(Player);
             Assert.True(EngineHost.RunUntil(() => EngineHost.FindActive("HealPickup(Clone)") != null, 5));
             var pickup = EngineHost.FindActive("HealPickup(Clone)");

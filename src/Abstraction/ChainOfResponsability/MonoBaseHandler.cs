@@ -14,7 +14,7 @@ namespace Abstraction.ChainOfResponsability
         private IList<IHandler> handlers;
 
         /// <summary>
-        /// Add and Remove use handlers, which exists only after Start has run.
+        /// Add, Remove, Execute and GetChildren use handlers, which exists only after Start has run.
         /// </summary>
         protected virtual void Start()
         {
@@ -39,7 +39,7 @@ namespace Abstraction.ChainOfResponsability
 
         public virtual void Execute()
         {
-            foreach (var handler in children)
+            foreach (var handler in handlers)
             {
                 handler.Execute();
             }
@@ -47,13 +47,13 @@ namespace Abstraction.ChainOfResponsability
 
         public IEnumerable<IHandler> GetChildren()
         {
-            return children;
+            return handlers;
         }
     }
 
     /// <summary>
-    /// Generic variant. Its handlers list is created empty in Start, and Add or Remove need that to
-    /// have happened.
+    /// Generic variant. Start copies the inspector children into handlers, and Add, Remove and
+    /// Execute need that to have happened.
     /// </summary>
     public class MonoBaseHandlerArg<T> : MonoBehaviour, IHandler<T>
     {
@@ -66,7 +66,7 @@ namespace Abstraction.ChainOfResponsability
 
         protected virtual void Start()
         {
-            handlers = new List<IHandler<T>>();
+            handlers = new List<IHandler<T>>(children);
         }
 
         public void Add(IHandler<T> handler)
@@ -86,7 +86,7 @@ namespace Abstraction.ChainOfResponsability
 
         public virtual void Execute(T value)
         {
-            foreach (var handler in children)
+            foreach (var handler in handlers)
             {
                 handler.Execute(value);
             }

@@ -59,7 +59,8 @@ namespace Physics.Colliders
                 return;
             }
             
-            int shapeCount = nextSprite.GetPhysicsShapeCount();
+            // A null sprite has no shape, so the collider is left without paths.
+            int shapeCount = nextSprite != null ? nextSprite.GetPhysicsShapeCount() : 0;
             // Sets the path count to the sprite's shape count so that paths left from an earlier
             // sprite are removed.
             polygonCollider.pathCount = shapeCount;

@@ -51,14 +51,14 @@ namespace Player.Lifetime
         {
             // A dead character cannot be healed back.
             if (IsDead) return;
+            int previousHealth = health;
             health += amount;
             if (health > maxHealth)
             {
                 health = maxHealth;
             }
-            // The event reports the requested amount, not the amount actually gained after
-            // clamping.
-            OnHealed?.Invoke(this, amount);
+            // The event reports the amount actually gained after clamping.
+            OnHealed?.Invoke(this, health - previousHealth);
         }
     }
 }

@@ -99,9 +99,8 @@ namespace Player.Movement
 
         private void OnEnable()
         {
-            // Disabling on death stops jumps. The lambda is subscribed on every enable and is
-            // never removed.
-            damageable.OnKill += (_, _) => enabled = false;
+            // Disabling on death stops jumps.
+            damageable.OnKill += DisableOnKill;
         }
 
         private void OnTriggerEnter2D(Collider2D collision)
@@ -139,11 +138,12 @@ namespace Player.Movement
         }
 
         /// <summary>
-        /// Stops a pending ungrounding. IsGrounded keeps whatever value it had when the component
-        /// was disabled.
+        /// Stops listening for the kill and stops a pending ungrounding. IsGrounded keeps whatever
+        /// value it had when the component was disabled.
         /// </summary>
         private void OnDisable()
         {
+            damageable.OnKill -= DisableOnKill;
             if (DelayGroundedCoroutine != null)
             {
                 StopCoroutine(DelayGroundedCoroutine);
@@ -153,6 +153,11 @@ namespace Player.Movement
         #endregion unity_methods
 
         #region private_methods
+
+        private void DisableOnKill(object sender, System.EventArgs e)
+        {
+            enabled = false;
+        }
 
         private void CheckIfGroundHit(Collider2D collider)
         {

@@ -19,18 +19,18 @@ namespace GameBehaviour.RunnerScene.Endgame
         private void Start()
         {
             HasFinished = false;
-            imageController.OnHasFinished += (_, value) => { SetAsFinished(value); };
+            imageController.OnHasFinished += SetAsFinished;
         }
 
         private void OnDestroy()
         {
-            imageController.OnHasFinished -= (_, value) => { SetAsFinished(value); };
+            imageController.OnHasFinished -= SetAsFinished;
         }
 
         /// <summary>
         /// Only a true value raises OnConditionMet; false just clears the flag.
         /// </summary>
-        private void SetAsFinished(bool value)
+        private void SetAsFinished(object sender, bool value)
         {
             HasFinished = value;
             if (HasFinished) OnConditionMet?.Invoke(this, EventArgs.Empty);

@@ -48,8 +48,9 @@ namespace Assets.Scripts.PowerUps.Spawning
         private void IncrementLevelCounter(object o , global::LevelManagement.Level level)
         {
             levelCounter++;
-            // With spawnRate 2, a spawn starts on the 2nd, 4th, 6th level change, and so on.
-            if (levelCounter % spawnRate == 0)
+            // With spawnRate 2, a spawn starts on the 2nd, 4th, 6th level change, and so on; with 0,
+            // as with 1, on every level change.
+            if (levelCounter % Mathf.Max(spawnRate, 1) == 0)
             {
                 StartCoroutine(SpawnPowerUpAfterDelay());
             }
