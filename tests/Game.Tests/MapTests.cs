@@ -6,6 +6,7 @@ using System.Text;
 using Host;
 using LevelManagement;
 using TMPro;
+using UIElements.Menu_Scene.ButtonControllers;
 using UIElements.Ranking;
 using UnityEngine;
 using Updaters;
@@ -174,6 +175,19 @@ namespace Game.Tests
             Assert.Null(EngineHost.FindActive("UpdateButton"));
             var local = Directory.GetFiles(HostOptions.DataDir, "level2_alpha", SearchOption.AllDirectories).Single();
             Assert.True(File.GetLastWriteTime(local) >= File.GetLastWriteTime(bundle));
+        }
+
+        [Fact]
+        public void TouchHighlightCyclesOverASingleRandomizedButton()
+        {
+            GameFixture.Boot(platform: RuntimePlatform.Android);
+            Assert.True(EngineHost.RunUntil(() => Scenes.Active == "Map", 30));
+            var controller = EngineHost.FindActive("LevelButtonControllers").GetComponent<HighlightableButtonController>();
+            SceneKit.Set(controller, "levelButtons", controller.LevelButtons.Take(1).ToArray());
+            SceneKit.Set(controller, "randomize", true);
+
+            Assert.True(EngineHost.RunUntil(() => Text("LevelNameTextHighlight") != "", 5));
+            Assert.Equal(LevelManager.Instance.Levels[0].LevelName, Text("LevelNameTextHighlight"));
         }
 
         [Fact]

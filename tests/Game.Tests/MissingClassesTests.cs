@@ -214,6 +214,22 @@ namespace Game.Tests
             scorer.AddScore(60);
             endgame.EndGame();
             Assert.Equal(120, PlayerPrefs.GetInt(bestKey));
+
+            // The database register alone, with no web API: a new best is dropped, not a crash.
+            Scene(() =>
+            {
+                SceneKit.Add<ScoringManager>(SceneKit.Obj("ScoringManager"));
+                var scoring = SceneKit.Obj("Scoring");
+                scorer = SceneKit.Add<KilledEnemyLevelScorer>(scoring);
+                var merged = SceneKit.Add<MergedLevelScorer>(scoring, ("levelScorers", new List<BaseMonoLevelScorer> { scorer }));
+                endgame = SceneKit.Add<EndgameController>(SceneKit.Obj("Endgame"), ("endgameConditions", new List<BaseMonoEndgameConditionChecker>()));
+                SceneKit.Add<BaseBestScoreController>(scoring, ("endgameController", endgame),
+                    ("bestScoreRegister", SceneKit.Add<DBBestScorerRegister>(scoring)), ("levelScorer", merged));
+            });
+            EngineHost.Step();
+            scorer.AddScore(60);
+            endgame.EndGame();
+            Assert.True(endgame.IsGameFinished);
         }
 
         [Fact]

@@ -10,6 +10,7 @@ using Player.Lifetime;
 using Scoring.LevelScorerControllers;
 using Scoring.Managers;
 using TMPro;
+using UIElements.General.Animation;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -147,6 +148,14 @@ namespace Game.Tests
             Assert.Equal(2, Damageable.Health);
             Assert.Equal(2, HealthIcons);
             Assert.NotNull(EngineHost.FindActive("LostHealth(Clone)"));
+            // Asked to fade in again while fading out (0.25 s in, 0.5 s out at half speed), the
+            // mark comes back fully, not to the alpha it had dimmed to.
+            var lost = EngineHost.FindActive("LostHealth(Clone)");
+            Time.timeScale = 0.5f;
+            EngineHost.Run(1f);
+            lost.GetComponent<FadeAnimation>().PlayFadeIn();
+            Assert.True(EngineHost.RunUntil(() => lost.GetComponent<Image>().color.a > 0.8f, 1));
+            Time.timeScale = 1f;
 
             Hit(Player);
             Hit(Player);

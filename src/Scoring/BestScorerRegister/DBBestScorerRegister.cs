@@ -211,6 +211,12 @@ namespace Scoring.BestScorerRegister
 
         public override void SetBestScore(int score)
         {
+            // Without the web API or the player info (see Start) there is nothing to upload with.
+            if (!IsWorking)
+            {
+                return;
+            }
+
             string playerName = PlayerManager.GetPlayerName();
             string companyName = PlayerManager.GetCompanyName();
 

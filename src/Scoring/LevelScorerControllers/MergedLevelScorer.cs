@@ -17,8 +17,8 @@ namespace Scoring.LevelScorerControllers
         private List<BaseMonoLevelScorer> levelScorers;
 
         /// <summary>
-        /// Subscribes in OnEnable but unsubscribes only in OnDestroy, so each disable and re-enable
-        /// adds another subscription.
+        /// Subscribes in OnEnable and unsubscribes in OnDisable, so a disabled scorer does not
+        /// update and a re-enabled one holds a single subscription.
         /// </summary>
         private void OnEnable()
         {
@@ -28,7 +28,7 @@ namespace Scoring.LevelScorerControllers
             }
         }
 
-        private void OnDestroy()
+        private void OnDisable()
         {
             foreach (var item in levelScorers)
             {

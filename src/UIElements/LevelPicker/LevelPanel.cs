@@ -90,7 +90,7 @@ namespace UIElements.LevelPicker
             if (newIndex > levels.Count - 1)
                 newIndex = 0;
 
-            LeanTween.cancelAll(gameObject);
+            LeanTween.cancel(gameObject);
             SelectedLevelIndex = newIndex;
         }
 
@@ -104,7 +104,7 @@ namespace UIElements.LevelPicker
             if (newIndex < 0)
                 newIndex = levels.Count - 1;
 
-            LeanTween.cancelAll(gameObject);
+            LeanTween.cancel(gameObject);
             SelectedLevelIndex = newIndex;
         }
 

@@ -1,3 +1,4 @@
+using System;
 using DataAccessLayer.Operators;
 using DataAccessLayer.WebAPI;
 using UIElements.General.LoadingViews;
@@ -14,6 +15,8 @@ namespace UIElements.Ranking
     {
         protected IUnityDBOperator DBOperator { get; private set; }
 
+        private EventHandler<bool> connectionStatusHandler;
+
         private void Start()
         {
             // Already connected: loading is enabled at once and no status listener is added.
@@ -26,8 +29,9 @@ namespace UIElements.Ranking
             CanLoad = false;
 
             // Loading is enabled on the first true status; a later false status does not disable
-            // it.
-            WebAPIController.Instance.ConnectionStatusChanged += (_, status) => 
+            // it. The handler is kept so that OnDestroy can remove it from the persistent
+            // controller.
+            connectionStatusHandler = (_, status) => 
             {
                 if (status)
                 {
@@ -35,6 +39,15 @@ namespace UIElements.Ranking
                     CanLoad = true;
                 }
             };
+            WebAPIController.Instance.ConnectionStatusChanged += connectionStatusHandler;
+        }
+
+        private void OnDestroy()
+        {
+            if (WebAPIController.Instance != null)
+            {
+                WebAPIController.Instance.ConnectionStatusChanged -= connectionStatusHandler;
+            }
         }
     }
 }

@@ -43,6 +43,11 @@ namespace UIElements.General.Animation
         [SerializeField]
         private UnityEvent onFadeOutEvent;
 
+        /// <summary>
+        /// Each graphic's colour while none of its fades runs.
+        /// </summary>
+        private readonly Dictionary<Graphic, Color> colors = new Dictionary<Graphic, Color>();
+
         public void OnEnable()
         {
             if (playOnEnable)
@@ -89,7 +94,9 @@ namespace UIElements.General.Animation
         }
 
         /// <summary>
-        /// Cancels running tweens so a new fade does not fight an earlier one.
+        /// Cancels running tweens so a new fade does not fight an earlier one, and gives a
+        /// cancelled graphic back its colour from before that fade, so the new fade does not take
+        /// a partial alpha as the full one.
         /// </summary>
         private void ClearAnimations()
         {
@@ -98,6 +105,15 @@ namespace UIElements.General.Animation
                 if (LeanTween.isTweening(graphic.gameObject))
                 {
                     LeanTween.cancel(graphic.gameObject);
+                    // Another tween on the object may run before any fade of this component.
+                    if (colors.TryGetValue(graphic, out Color color))
+                    {
+                        graphic.color = color;
+                    }
+                }
+                else
+                {
+                    colors[graphic] = graphic.color;
                 }
             }
         }

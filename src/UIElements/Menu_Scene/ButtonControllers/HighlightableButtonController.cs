@@ -75,7 +75,7 @@ namespace UIElements.Menu_Scene.ButtonControllers
             }
 
             // Randomized
-            if (buttonCount == 1) return currentIndex;
+            if (buttonCount == 1) return 0;
             var newIndex = 0;
             do
             {

@@ -18,11 +18,14 @@ namespace Assets.Scripts.DataAccessLayer.WebAPI
             string player = "", int skip = 0, int limit = 10) where T : IRankeable
         {
             UriBuilder uriBuilder = new UriBuilder(uri);
-            uriBuilder.Query += player != "" ? "?player=" + player + "&" : "?";
-            uriBuilder.Query += string.Format("skip={0}", skip);
-            uriBuilder.Query += string.Format("&limit={0}", limit);
+            // Set once and without its '?': runtimes differ in whether the Query getter and
+            // setter add one.
+            string query = player != "" ? "player=" + Uri.EscapeDataString(player) + "&" : "";
+            query += string.Format("skip={0}", skip);
+            query += string.Format("&limit={0}", limit);
+            uriBuilder.Query = query;
 
-            var www = UnityWebRequest.Get(uriBuilder.Uri);
+            using var www = UnityWebRequest.Get(uriBuilder.Uri);
             yield return www.SendWebRequest();
             if (www.result != UnityWebRequest.Result.Success)
             {

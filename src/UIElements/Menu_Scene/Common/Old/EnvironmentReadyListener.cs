@@ -15,6 +15,8 @@ namespace UIElements.Menu_Scene.Common.Old
         [SerializeField]
         private OnEnvironmentReady onEnvironmentReadyEvents;
 
+        private EventHandler onLoadedHandler;
+
         private void Start()
         {
             Debug.Log(gameObject.name);
@@ -24,12 +26,21 @@ namespace UIElements.Menu_Scene.Common.Old
                 return;
             }
 
-            // The handler is never removed and stays on the manager after this object is
-            // destroyed.
-            EnvironmentAssetsManager.Instance.OnLoaded += (object e, EventArgs args) =>
+            // The handler is kept so that OnDestroy can remove it from the manager, which
+            // outlives this object.
+            onLoadedHandler = (object e, EventArgs args) =>
             {
                 LaunchEvents();
             };
+            EnvironmentAssetsManager.Instance.OnLoaded += onLoadedHandler;
+        }
+
+        private void OnDestroy()
+        {
+            if (EnvironmentAssetsManager.Instance != null)
+            {
+                EnvironmentAssetsManager.Instance.OnLoaded -= onLoadedHandler;
+            }
         }
 
         private void LaunchEvents()
