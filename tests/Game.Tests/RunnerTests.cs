@@ -11,6 +11,7 @@ using Player.Lifetime;
 using Scoring.LevelScorerControllers;
 using Scoring.Managers;
 using TMPro;
+using UIElements.General.Animation;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -148,6 +149,13 @@ namespace Game.Tests
             Assert.Equal(2, Damageable.Health);
             Assert.Equal(2, HealthIcons);
             Assert.NotNull(EngineHost.FindActive("LostHealth(Clone)"));
+            // Asked to fade in again part way through its 0.5 s fade-out, the mark comes back
+            // fully, not to the alpha it had dimmed to.
+            var lost = EngineHost.FindActive("LostHealth(Clone)");
+            lost.GetComponent<FadeAnimation>().PlayFadeOut();
+            EngineHost.Run(0.2f);
+            lost.GetComponent<FadeAnimation>().PlayFadeIn();
+            Assert.True(EngineHost.RunUntil(() => lost.GetComponent<Image>().color.a > 0.8f, 1));
 
             Hit(Player);
             Hit(Player);

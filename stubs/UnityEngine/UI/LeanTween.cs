@@ -37,17 +37,6 @@ public static class LeanTween
                 tween.done = true;
     }
 
-    // A GameObject argument reaches this overload through Object's conversion to bool.
-    public static void cancelAll(bool callComplete)
-    {
-        foreach (LTDescr tween in tweens.ToArray())
-        {
-            if (!tween.done && callComplete)
-                tween.Complete();
-            tween.done = true;
-        }
-    }
-
     public static bool isTweening(GameObject gameObject)
     {
         return tweens.Exists(tween => !tween.done && ReferenceEquals(tween.target, gameObject));
@@ -131,11 +120,6 @@ public class LTDescr
     {
         this.onComplete = onComplete;
         return this;
-    }
-
-    internal void Complete()
-    {
-        onComplete?.Invoke();
     }
 
     internal void Advance()
