@@ -45,7 +45,7 @@ namespace AssetBundleControl
                 yield break;
             }
 
-            UnityWebRequest request = GetWebRequest(bundleName);
+            using UnityWebRequest request = GetWebRequest(bundleName);
 
             // Without a progress sink, wait on the request directly. Otherwise poll every half
             // second, reporting downloadProgress.
@@ -63,8 +63,10 @@ namespace AssetBundleControl
 
             AssetBundle newBundle = DownloadHandlerAssetBundle.GetContent(request);
             // Stored under the given name, so later calls return early and LoadAssetsFromBundle
-            // can find it.
-            loadedAssetBundles[bundleName] = newBundle;
+            // can find it. A failed download (or a second load of a bundle already loaded) gives
+            // null and stores nothing, so a later call tries again.
+            if (newBundle != null)
+                loadedAssetBundles[bundleName] = newBundle;
         }
 
         public bool IsAssetBundleDownloaded(string bundleName)

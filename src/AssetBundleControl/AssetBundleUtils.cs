@@ -10,9 +10,9 @@ namespace AssetBundleControl
             // The bundle name is the last path segment: "bundles/env/forest" gives "--forest
             // loader--".
             string bundleName = assetBundlePath.Split('/').Last();
-            GameObject go = new GameObject() { name = $"--{bundleName} loader--" };
             if (AssetLoader.AuxAssetLoader.Instance == null)
                 return null;
+            GameObject go = new GameObject() { name = $"--{bundleName} loader--" };
 
             // Loader objects are grouped under the AuxAssetLoader object.
             Transform auxLoaderTransform = AssetLoader.AuxAssetLoader.Instance.transform;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System;
+using System.Threading.Tasks;
 using AssetBundleControl;
 using AssetBundleControl.AssetBundleLoaders;
 using Assets.Scripts.AssetBundleControl.AssetLoader;
@@ -144,6 +145,29 @@ namespace Game.Tests
 
             AssetBundleManager.Instance.Unload(url, true);
             Assert.False(AssetBundleManager.Instance.IsAssetBundleDownloaded(url));
+
+            // A bundle missing on the server is not kept as downloaded.
+            var missing = Assets + "StandaloneWindows64/levels/level3_alpha";
+            Assert.True(Net.Drive(AssetBundleManager.Instance.DownloadAssetBundle(missing)));
+            Assert.False(AssetBundleManager.Instance.IsAssetBundleDownloaded(missing));
+        }
+
+        [Fact]
+        public async Task ManifestNamesOnlyItsAssetsAndALoopOverNoAssetEnds()
+        {
+            Engine();
+            Loaders(Assets);
+            var folder = Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "AssetsJuego", "StandaloneWindows64")).FullName;
+            File.WriteAllText(Path.Combine(folder, "frames"), "Assets/Frames/a.png\n");
+            File.WriteAllText(Path.Combine(folder, "frames.manifest"), "Assets:\n- Assets/Frames/a.png\nDependencies:\n- /builds/AssetBundles/shared\n");
+            var inspector = AssetBundleLoaderFactory.Instance.GetAssetBundleLoaderFactory("frames", AssetLoadType.PersistentPath).GetAssetBundleObjectInspector();
+            Assert.Equal(new[] { "Assets/Frames/a.png" }, inspector.GetAssetNames());
+
+            File.WriteAllText(Path.Combine(folder, "frames.manifest"), "Assets: []\nDependencies: []\n");
+            var loop = SceneKit.Asset<LoopableAssetBundleImageSource>(("assetBundleSubpath", "frames"), ("assetLoadType", AssetLoadType.PersistentPath));
+            loop.StartLoadAssetBundle();
+            Assert.True(EngineHost.RunUntil(() => loop.IsLoaded, 5));
+            Assert.Empty(await Task.Run(() => loop.GetItems().ToList()).WaitAsync(TimeSpan.FromSeconds(5)));
         }
     
 

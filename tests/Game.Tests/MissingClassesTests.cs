@@ -217,9 +217,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LoadBreakYieldsItsBackupAssetWhileTheBundleReloads()
+        public void LoadBreakYieldsItsBackupAssetWhileTheBundleReloadsAndTheLevelStillUnloads()
         {
             AssetBundleImageSource source = null;
+            AssetBundleImageSource alpha = null;
+            AssetBundleSpriteSource physics = null;
+            AssetBundleFrameSource frames = null;
             var backup = new Texture2D { name = "backup" };
             Scene(() =>
             {
@@ -242,9 +245,12 @@ namespace Game.Tests
                 SceneKit.Set(key, "backupAsset", backup);
                 var breaks = (IList)typeof(AssetBundleItemSource<Texture2D>).GetField("FrameLoadBreaks", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(source);
                 breaks.Add(key);
+                alpha = SceneKit.Asset<AssetBundleImageSource>(("assetBundleSubpath", "frames"), ("assetLoadType", AssetLoadType.PersistentPath));
+                physics = SceneKit.Asset<AssetBundleSpriteSource>(("assetBundleSubpath", "frames"), ("assetLoadType", AssetLoadType.PersistentPath));
+                frames = SceneKit.Asset<AssetBundleFrameSource>(("backgroundLayer", source), ("alphaLayer", alpha), ("physicsLayer", physics));
             });
-            source.StartLoadAssetBundle();
-            Assert.True(EngineHost.RunUntil(() => source.IsLoaded, 5));
+            frames.StartLoading();
+            Assert.True(EngineHost.RunUntil(frames.AllItemsLoaded, 5));
 
             var items = source.GetItems().ToList();
 
@@ -252,6 +258,11 @@ namespace Game.Tests
             Assert.True(items[0] != null && items[0] != backup);
             Assert.Same(backup, items[1]);
             Assert.Same(backup, items[2]);
+
+            // The level ends while the background still reloads: every layer is released.
+            frames.StartUnloading();
+            EngineHost.Run(0.5f);
+            Assert.False(source.IsLoaded || alpha.IsLoaded || physics.IsLoaded);
         }
     }
 }

@@ -20,9 +20,10 @@ namespace AssetBundleControl.AssetBundleObjectInspector
 
         /// <summary>
         /// Lazy: ReadLines runs only when enumeration starts, and again on every enumeration. After
-        /// the first line containing "Assets:", each line containing "- " is yielded with every "-
-        /// " removed. Example: "- Assets/Models/Fish.prefab" gives "Assets/Models/Fish.prefab",
-        /// keeping any leading spaces.
+        /// the first line containing "Assets:", each line containing "- " is yielded with its first
+        /// "- " removed, up to the first line without one (the "Dependencies:" list that follows).
+        /// Example: "- Assets/Models/Fish.prefab" gives "Assets/Models/Fish.prefab", keeping any
+        /// leading spaces.
         /// </summary>
         public IEnumerable<string> GetAssetNames()
         {
@@ -45,8 +46,12 @@ namespace AssetBundleControl.AssetBundleObjectInspector
                 {
                     if (line.Contains("- "))
                     {
-                        var newLine = line.Replace("- ", "");
+                        var newLine = line.Remove(line.IndexOf("- "), 2);
                         yield return newLine;
+                    }
+                    else
+                    {
+                        yield break;
                     }
                 }
             }

@@ -13,7 +13,8 @@ namespace AssetBundleControl.AssetBundleObjectInspector
 
         /// <summary>
         /// Blocking HTTP request: the calling thread waits for the whole manifest, and an error
-        /// status throws a WebException. Splitting on "\n" leaves "\r" at the end of CRLF lines.
+        /// status throws a WebException. Lines end at "\n" or "\r\n", as File.ReadAllLines reads
+        /// them.
         /// </summary>
         protected override string[] ReadLines(string manifestUri)
         {
@@ -30,7 +31,7 @@ namespace AssetBundleControl.AssetBundleObjectInspector
 
                 var fileText = streamReader.ReadToEnd();
 
-                return fileText.Split("\n");
+                return fileText.Replace("\r\n", "\n").Split("\n");
             }
             finally
             {

@@ -205,7 +205,8 @@ namespace AssetBundleControl.LocalDownloads
 
         /// <summary>
         /// Tries up to maxDownloadAttempts times, waiting 2 s after every failure.
-        /// DownloadHandlerFile writes straight to localFilePath.
+        /// DownloadHandlerFile writes straight to localFilePath, so the file is deleted when every
+        /// attempt failed: a partial file or an error body would otherwise pass as up to date.
         /// </summary>
         private IEnumerator DownloadFromServer(string url, string localFilePath)
         {
@@ -232,6 +233,7 @@ namespace AssetBundleControl.LocalDownloads
                         {
                             Debug.LogError($"Failed to download asset bundle '{url}'. Max attempts reached");
                             failedUrls.Add(url);
+                            File.Delete(localFilePath);
                         }
                         
                         yield return new WaitForSeconds(2);

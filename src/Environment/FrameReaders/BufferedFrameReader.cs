@@ -100,12 +100,11 @@ namespace Environment.FrameReaders
             if (previousLevel != this.CurrentLevel && previousLevel != this.NextLevel)
             {
                 previousLevel.FrameAssets.StartUnloading();
-                if (this.NextLevel != null)
-                {
-                    // Loading starts only in this branch; when the previous level is kept, the new
-                    // next level is not loaded here.
-                    this.NextLevel.FrameAssets.StartLoading();
-                }
+            }
+            // The new next level starts loading also when the previous level is kept.
+            if (this.NextLevel != null)
+            {
+                this.NextLevel.FrameAssets.StartLoading();
             }
         }
 

@@ -27,9 +27,8 @@ namespace Environment.ImageSources
 
         public void StartUnloading()
         {
-            // Unloads only when all three are loaded; a partly loaded set is left as is.
-            if (!AllItemsLoaded()) return;
-
+            // Each layer unloads what it holds, also while one is still reloading after a load
+            // break: that one drops the reload, or unloads once its load ends.
             backgroundLayer.StartUnloadAssetBundle();
             alphaLayer.StartUnloadAssetBundle();
             physicsLayer.StartUnloadAssetBundle();

@@ -65,7 +65,7 @@ namespace Environment.ImageTransitioners
                 if (hasFinished == value) return;
 
                 hasFinished = value;
-                if (debug) Debug.Log($"Has finished: {debug}");
+                if (debug) Debug.Log($"Has finished: {value}");
 
                 OnHasFinished?.Invoke(this, value);
             }
@@ -85,6 +85,7 @@ namespace Environment.ImageTransitioners
             {
                 Debug.LogError($"No LevelManager found ImageTransitionerController: {name}");
                 enabled = false;
+                return;
             }
 
             // Once the game ends by any condition, the next step reports finished instead of

@@ -24,7 +24,7 @@ namespace Environment.ProgressEvents
             if (CastDict() == null) Debug.LogError($"{name} - No trigger dictionary defined.");
 
             Router = GetRouter();
-            Router.RoutedEvent += (sender, args) => { RoutedEvent?.Invoke(this, args); };
+            Router.RoutedEvent += RaiseRoutedEvent;
         }
 
         /// <summary>
@@ -33,17 +33,27 @@ namespace Environment.ProgressEvents
         /// </summary>
         private void OnEnable()
         {
-            transitioner.LevelProgressUpdated += (_, args) => { Router.Route(args); };
+            transitioner.LevelProgressUpdated += RouteProgress;
         }
 
         private void OnDisable()
         {
-            transitioner.LevelProgressUpdated -= (_, args) => { Router.Route(args); };
+            transitioner.LevelProgressUpdated -= RouteProgress;
         }
 
         private void OnDestroy()
         {
-            Router.RoutedEvent -= (sender, args) => { RoutedEvent?.Invoke(this, args); };
+            Router.RoutedEvent -= RaiseRoutedEvent;
+        }
+
+        private void RouteProgress(object _, LevelFrameProgressArgs args)
+        {
+            Router.Route(args);
+        }
+
+        private void RaiseRoutedEvent(object sender, IList<T> args)
+        {
+            RoutedEvent?.Invoke(this, args);
         }
 
         private IProgressEventRouter<T> GetRouter()

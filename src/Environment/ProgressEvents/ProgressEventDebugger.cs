@@ -14,15 +14,15 @@ namespace Environment.ProgressEvents
 
         private void OnEnable()
         {
-            transitionController.LevelProgressUpdated += (_, args) => { ReportProgress(args); };
+            transitionController.LevelProgressUpdated += ReportProgress;
         }
 
         private void OnDisable()
         {
-            transitionController.LevelProgressUpdated -= (_, args) => { ReportProgress(args); };
+            transitionController.LevelProgressUpdated -= ReportProgress;
         }
 
-        private void ReportProgress(LevelFrameProgressArgs args)
+        private void ReportProgress(object _, LevelFrameProgressArgs args)
         {
             if (debug && (Application.isEditor || Debug.isDebugBuild)) Debug.Log(args.ToString());
         }

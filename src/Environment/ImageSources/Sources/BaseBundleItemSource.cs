@@ -127,9 +127,16 @@ namespace Environment.ImageSources.Sources
                 SetToUnload = true;
                 return;
             }
-            if (IsUnloading) return;
+            // Mid-unload, a load queued behind it (a reload) is dropped.
+            if (IsUnloading)
+            {
+                SetToLoad = false;
+                return;
+            }
 
             SetToUnload = false;
+            // With no bundle held (its load failed) there is nothing to unload.
+            if (AssetBundle == null) return;
             // Start unloading
             if (this.debug)
             {

@@ -15,19 +15,23 @@ namespace Environment.ImageSources.Sources
         /// <param name="assetLoader">The loader used to load each asset</param>
         protected override IEnumerable<T> LoadAssets(IAssetLoader<T> assetLoader)
         {
-            // Restarts from the first asset after the last, so enumeration never ends on its own.
+            // Restarts from the first asset after the last, so enumeration never ends on its own,
+            // unless the bundle names no asset.
+            bool anyAsset;
             do
             {
+                anyAsset = false;
                 foreach (string name in AssetNames)
                 {
+                    anyAsset = true;
                     // IsUnloading turns true only while an unload runs, which is the only point
-                    // where this loop stops.
+                    // where this loop stops while the bundle names an asset.
                     if (this.IsUnloading)
                         break;
                     yield return assetLoader.LoadAsset(AssetBundle, name);
                 }
             }
-            while (!this.IsUnloading);
+            while (anyAsset && !this.IsUnloading);
         }
     }
 }
