@@ -1,4 +1,3 @@
-using System;
 using DataAccessLayer.Operators;
 using DataAccessLayer.WebAPI;
 using UIElements.General.LoadingViews;
@@ -15,8 +14,6 @@ namespace UIElements.Ranking
     {
         protected IUnityDBOperator DBOperator { get; private set; }
 
-        private EventHandler<bool> connectionStatusHandler;
-
         private void Start()
         {
             // Already connected: loading is enabled at once and no status listener is added.
@@ -29,24 +26,24 @@ namespace UIElements.Ranking
             CanLoad = false;
 
             // Loading is enabled on the first true status; a later false status does not disable
-            // it. The handler is kept so that OnDestroy can remove it from the persistent
-            // controller.
-            connectionStatusHandler = (_, status) => 
-            {
-                if (status)
-                {
-                    DBOperator = WebAPIController.Instance.GetDBOperator();
-                    CanLoad = true;
-                }
-            };
-            WebAPIController.Instance.ConnectionStatusChanged += connectionStatusHandler;
+            // it.
+            WebAPIController.Instance.ConnectionStatusChanged += OnConnectionStatusChanged;
         }
 
         private void OnDestroy()
         {
             if (WebAPIController.Instance != null)
             {
-                WebAPIController.Instance.ConnectionStatusChanged -= connectionStatusHandler;
+                WebAPIController.Instance.ConnectionStatusChanged -= OnConnectionStatusChanged;
+            }
+        }
+
+        private void OnConnectionStatusChanged(object sender, bool status)
+        {
+            if (status)
+            {
+                DBOperator = WebAPIController.Instance.GetDBOperator();
+                CanLoad = true;
             }
         }
     }

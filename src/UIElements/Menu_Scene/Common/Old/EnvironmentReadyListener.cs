@@ -15,8 +15,6 @@ namespace UIElements.Menu_Scene.Common.Old
         [SerializeField]
         private OnEnvironmentReady onEnvironmentReadyEvents;
 
-        private EventHandler onLoadedHandler;
-
         private void Start()
         {
             Debug.Log(gameObject.name);
@@ -26,21 +24,23 @@ namespace UIElements.Menu_Scene.Common.Old
                 return;
             }
 
-            // The handler is kept so that OnDestroy can remove it from the manager, which
-            // outlives this object.
-            onLoadedHandler = (object e, EventArgs args) =>
-            {
-                LaunchEvents();
-            };
-            EnvironmentAssetsManager.Instance.OnLoaded += onLoadedHandler;
+            EnvironmentAssetsManager.Instance.OnLoaded += OnEnvironmentLoaded;
         }
 
+        /// <summary>
+        /// The manager outlives this object, so the handler is removed here.
+        /// </summary>
         private void OnDestroy()
         {
             if (EnvironmentAssetsManager.Instance != null)
             {
-                EnvironmentAssetsManager.Instance.OnLoaded -= onLoadedHandler;
+                EnvironmentAssetsManager.Instance.OnLoaded -= OnEnvironmentLoaded;
             }
+        }
+
+        private void OnEnvironmentLoaded(object sender, EventArgs args)
+        {
+            LaunchEvents();
         }
 
         private void LaunchEvents()
