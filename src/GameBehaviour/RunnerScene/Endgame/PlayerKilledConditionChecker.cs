@@ -25,7 +25,7 @@ namespace GameBehaviour.RunnerScene.Endgame
 			playerDamage.OnKill -= OnPlayerKilled;
 		}
 
-		private void OnPlayerKilled(object e, EventArgs args)
+		private void OnPlayerKilled(object sender, EventArgs args)
 		{
 			OnConditionMet?.Invoke(this, EventArgs.Empty);
 		}

@@ -45,7 +45,7 @@ namespace Assets.Scripts.PowerUps.Spawning
         }
 
         // Increments the level counter and checks if it's time to spawn
-        private void IncrementLevelCounter(object o , global::LevelManagement.Level level)
+        private void IncrementLevelCounter(object sender , global::LevelManagement.Level level)
         {
             levelCounter++;
             // With spawnRate 2, a spawn starts on the 2nd, 4th, 6th level change, and so on; with 0,
