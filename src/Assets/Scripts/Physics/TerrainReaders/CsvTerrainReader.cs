@@ -23,9 +23,9 @@ namespace Assets.Scripts.Physics.TerrainReaders
         /// </summary>
         private class CsvEntryTimeComparer : IComparer<CsvEntry>
         {
-            public int Compare(CsvEntry t, CsvEntry t1)
+            public int Compare(CsvEntry x, CsvEntry y)
             {
-                return t.Time > t1.Time ? 1 : t.Time < t1.Time ? -1 : 0;
+                return x.Time > y.Time ? 1 : x.Time < y.Time ? -1 : 0;
             }
         }
 
