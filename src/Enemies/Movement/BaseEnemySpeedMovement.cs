@@ -27,8 +27,8 @@ namespace Enemies.Movement
         private void FixedUpdate ()
 		{
             float distance = GetSpeed() * Time.fixedDeltaTime;
-            Vector3 dis = transform.position + distance * dispSign * transform.right;
-            RigidBody.MovePosition(dis);
+            Vector3 targetPosition = transform.position + distance * dispSign * transform.right;
+            RigidBody.MovePosition(targetPosition);
         }
 	}
 }
