@@ -64,11 +64,7 @@ namespace LevelManagement.LevelStory {
         /// Logs an error when the entry is missing and then returns null.
         /// </summary>
         public LevelDescriptionInfo GetLevelInfo(Level level) {
-            var info = GetInfo(level, true);
-            if (info != null) {
-                return info;
-            }
-            return null;
+            return GetInfo(level, true);
         }
 
         /// <summary>
