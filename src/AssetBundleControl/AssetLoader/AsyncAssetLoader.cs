@@ -63,7 +63,7 @@ namespace AssetBundleControl.AssetLoader
 
             if (!LoadedItems.TryGetValue(assetName, out var item))
             {
-                var asset = (T)syncLoader.LoadAsset(AssetBundle, assetName);
+                var asset = syncLoader.LoadAsset(AssetBundle, assetName);
                 LoadedItems[assetName] = asset;
                 return asset;
             }
