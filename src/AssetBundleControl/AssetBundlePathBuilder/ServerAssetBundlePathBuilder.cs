@@ -45,9 +45,9 @@ namespace AssetBundleControl.AssetBundlePathBuilder
 
             var uri = new Uri(serverUrl, UriKind.Absolute);
 
-            var uri2 = new Uri(uri, buildName);
+            var buildUri = new Uri(uri, buildName);
 
-            var fullPath = new Uri(uri2, assetBundleSubpath).ToString();
+            var fullPath = new Uri(buildUri, assetBundleSubpath).ToString();
 
             if (!string.IsNullOrEmpty(signature))
             {
