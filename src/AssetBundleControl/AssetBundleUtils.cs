@@ -12,12 +12,12 @@ namespace AssetBundleControl
             string bundleName = assetBundlePath.Split('/').Last();
             if (AssetLoader.AuxAssetLoader.Instance == null)
                 return null;
-            GameObject go = new GameObject() { name = $"--{bundleName} loader--" };
+            GameObject loaderObject = new GameObject() { name = $"--{bundleName} loader--" };
 
             // Loader objects are grouped under the AuxAssetLoader object.
             Transform auxLoaderTransform = AssetLoader.AuxAssetLoader.Instance.transform;
-            go.transform.parent = auxLoaderTransform;
-            return go;
+            loaderObject.transform.parent = auxLoaderTransform;
+            return loaderObject;
         }
     }
 }
