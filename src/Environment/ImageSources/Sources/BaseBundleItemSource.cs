@@ -177,8 +177,7 @@ namespace Environment.ImageSources.Sources
 
         private void LoadAssetNames()
         {
-            IEnumerable<string> assetNames = this.AssetBundleLoaderAbstractFactory.GetAssetBundleObjectInspector().GetAssetNames();
-            this.AssetNames = assetNames;
+            this.AssetNames = this.AssetBundleLoaderAbstractFactory.GetAssetBundleObjectInspector().GetAssetNames();
         }
 
         /// <summary>
