@@ -46,7 +46,7 @@ namespace Management
                 {
                     // Each event checks all loadables again, so the scene loads when the last one
                     // finishes.
-                    loadable.OnLoaded += (object e, EventArgs args) => CheckIfAllManagersAreLoaded();
+                    loadable.OnLoaded += (object sender, EventArgs args) => CheckIfAllManagersAreLoaded();
                 }
             }
         }

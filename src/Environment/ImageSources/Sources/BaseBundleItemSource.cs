@@ -88,7 +88,7 @@ namespace Environment.ImageSources.Sources
             }
             this.IsLoading = true;
             IAssetBundleLoader assetBundleLoader = this.AssetBundleLoaderAbstractFactory.GetLoader();
-            assetBundleLoader.OnLoadCompleted += (object e, AssetBundle assetBundle) =>
+            assetBundleLoader.OnLoadCompleted += (object sender, AssetBundle assetBundle) =>
             {
                 OnAssetBundleLoaded(assetBundle);
             };
@@ -144,7 +144,7 @@ namespace Environment.ImageSources.Sources
             }
             this.IsUnloading = true;
             IAssetBundleLoader assetBundleLoader = this.AssetBundleLoaderAbstractFactory.GetLoader();
-            assetBundleLoader.OnLoadCompleted += (object e, AssetBundle assetBundle) =>
+            assetBundleLoader.OnLoadCompleted += (object sender, AssetBundle assetBundle) =>
             {
                 OnAssetBundleUnloaded();
             };
