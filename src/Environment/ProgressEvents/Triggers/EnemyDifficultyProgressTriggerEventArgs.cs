@@ -22,11 +22,11 @@ namespace Environment.ProgressEvents.Triggers
         {
             if (other == null) return false;
 
-            var p = other as EnemyDifficultyProgressTriggerEventArgs;
-            if (p == null) return false;
+            var otherTrigger = other as EnemyDifficultyProgressTriggerEventArgs;
+            if (otherTrigger == null) return false;
 
-            return minAppearTime == p.minAppearTime && maxAppearTime == p.maxAppearTime &&
-                   leftSpeed == p.leftSpeed && rightSpeed == p.rightSpeed;
+            return minAppearTime == otherTrigger.minAppearTime && maxAppearTime == otherTrigger.maxAppearTime &&
+                   leftSpeed == otherTrigger.leftSpeed && rightSpeed == otherTrigger.rightSpeed;
         }
         
         public override string ToString()

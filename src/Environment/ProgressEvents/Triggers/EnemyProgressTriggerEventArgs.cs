@@ -20,11 +20,11 @@ namespace Environment.ProgressEvents.Triggers
         {
             if (obj == null || GetType() != obj.GetType()) return false;
 
-            var p = (EnemyProgressTriggerEventArgs) obj;
-            if (enemies.Count != p.enemies.Count) return false;
+            var otherTrigger = (EnemyProgressTriggerEventArgs) obj;
+            if (enemies.Count != otherTrigger.enemies.Count) return false;
 
             for (var i = 0; i < enemies.Count; i++)
-                if (enemies[i].GetHashCode() != p.enemies[i].GetHashCode())
+                if (enemies[i].GetHashCode() != otherTrigger.enemies[i].GetHashCode())
                     return false;
 
             return true;
