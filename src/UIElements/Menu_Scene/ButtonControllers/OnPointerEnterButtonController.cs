@@ -20,15 +20,15 @@ namespace UIElements.Menu_Scene.ButtonControllers
         /// </summary>
         private void AddListeners(bool value)
         {
-            foreach (var oc in LevelButtons)
+            foreach (var levelButton in LevelButtons)
             {
                 if (value)
                 {
-                    oc.OnButtonFocused += SetPanel;
+                    levelButton.OnButtonFocused += SetPanel;
                 }
                 else
                 {
-                    oc.OnButtonFocused -= SetPanel;
+                    levelButton.OnButtonFocused -= SetPanel;
                 }
             }
         }
