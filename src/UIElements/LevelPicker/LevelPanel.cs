@@ -121,9 +121,9 @@ namespace UIElements.LevelPicker
             locationText.SetText(info.location);
             levelDescription.SetText(info.description);
 
-            Texture2D test_texture = info.levelImage;
-            if (test_texture != null)
-                textureBackground.texture = test_texture;
+            Texture2D levelImage = info.levelImage;
+            if (levelImage != null)
+                textureBackground.texture = levelImage;
 
             Sprite extraIconSprite = info.extraIcon;
             if (extraIconSprite != null)
