@@ -35,8 +35,8 @@ namespace Assets.Scripts.UIElements.Menu_Scene.IntroPanel
 
             // Mode is set before loading so the level starts in competition mode.
             GameModeManager.Instance.SetGameMode (GameMode.Competition);
-            Level competiton = LevelManager.Instance.Levels.First();
-            LevelManager.Instance.GoToLevel(competiton);
+            Level firstLevel = LevelManager.Instance.Levels.First();
+            LevelManager.Instance.GoToLevel(firstLevel);
         }
     }
 }
