@@ -9,29 +9,29 @@ namespace Assets.Scripts.Utils
         /// The alpha is zeroed first, so the graphic is invisible until the tween's first update
         /// even when from is nonzero.
         /// </summary>
-        public static LTDescr Alpha(this Graphic g, float duration, float from, float to,
+        public static LTDescr Alpha(this Graphic graphic, float duration, float from, float to,
             bool ignoreTimeScale = false)
         {
-            Color color = g.color;
+            Color color = graphic.color;
             color.a = 0f;
-            g.color = color;
+            graphic.color = color;
 
             return LeanTween
-                .value(g.gameObject, a =>
+                .value(graphic.gameObject, a =>
                 {
-                    Color color = g.color;
+                    Color color = graphic.color;
                     color.a = a;
-                    g.color = color;
+                    graphic.color = color;
                 }, from, to, duration).setIgnoreTimeScale(ignoreTimeScale);
         }
         
         /// <summary>
         /// Keeps RGB and replaces only alpha.
         /// </summary>
-        public static void SetTransparency(this Graphic g, float alpha)
+        public static void SetTransparency(this Graphic graphic, float alpha)
         {
-            Color newColor = new Color(g.color.r, g.color.g, g.color.b, alpha);
-            g.color = newColor;
+            Color newColor = new Color(graphic.color.r, graphic.color.g, graphic.color.b, alpha);
+            graphic.color = newColor;
         }
     }
 }
