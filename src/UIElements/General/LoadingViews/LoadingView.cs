@@ -72,8 +72,7 @@ namespace UIElements.General.LoadingViews
         /// <returns></returns>
         protected T InstantiateNewItem()
         {
-            T item = Instantiate(itemPrefab, contentTransform);
-            return item;
+            return Instantiate(itemPrefab, contentTransform);
         }
 
         /// <summary>

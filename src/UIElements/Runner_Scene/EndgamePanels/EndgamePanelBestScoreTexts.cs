@@ -113,8 +113,7 @@ namespace UIElements.Runner_Scene.EndgamePanels
         public void CheckExitButton()
         {
             // An empty player name hides the exit button; the company name may be empty.
-            bool value = playerNameInput.text.Length > 0;
-            exitButton.gameObject.SetActive(value);
+            exitButton.gameObject.SetActive(playerNameInput.text.Length > 0);
         }
 
         /// <summary>
